@@ -1,0 +1,33 @@
+using UnityEngine;
+
+[System.Serializable]
+public class JuegoHuecosHueco : MonoBehaviour
+{
+	public static float kTamScalado = 1.2f;
+	public static float kTamScaladoToque = 1.2f;
+	public static int kFuerzaRandom = 25;
+	
+	private Transform oT;
+	
+	private bool selected;
+	private bool animacionEnMarcha = false;
+	
+	private Camera cam;
+	private GameObject @object;
+	
+	public bool tocando=false;
+	
+	private Vector3 escalaOriginal;
+	
+	private PackedSprite smScript = null;
+	  
+	public void Start ()
+	{
+		@object = gameObject;
+		// Records the scale at Start, so a later change to it is measured from whatever the scene
+		// set before play.
+		escalaOriginal = transform.localScale;
+		oT = transform;
+		cam = Camera.main;
+	}
+}
