@@ -2,14 +2,12 @@ using UnityEngine;
 
 public class CargaJuego : MonoBehaviour
 {
-	/// <summary>
-	/// Nothing in this class reads these fields yet.
-	/// </summary>
 	public string JuegoACargar  = "DemoMemory";
 	private AsyncOperation asincOperacion;
 	
 	public void ComenzarCarga ()
 	{
+		asincOperacion = Application.LoadLevelAsync(JuegoACargar);
 	}
 	
 	public void Start ()

@@ -160,6 +160,12 @@ public class CreaPiezasScript : MonoBehaviour
 		}
 	}
 	
+	public virtual void finalizarJuego ()
+	{
+		PiezaScript.inicializar();
+		m_controlador.SendEvent("Terminar Juego");
+	}
+	
 	public virtual void Main ()
 	{
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class JuegoTetrisControlHelper : MonoBehaviour
 {
-	public ControladorPiezas tetrisControlador;
+	public CreaPiezasScript tetrisControlador;
 	public bool pausado;
 	
 	public void Start ()

@@ -1,0 +1,111 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public enum EEstadoJuego
+{
+	Parado,
+	ApareciendoBola,
+	Jugando
+}
+
+[System.Serializable]
+public class JuegoArkanoidControlador : MonoBehaviour
+{
+	public GameObject cajaPrefab;
+	public Transform posicionador;
+	public JuegoArkanoidPelota pelota;
+	public int numCajas = 20;
+	public int numFilas = 4;
+	
+	[System.NonSerialized]
+	public EEstadoJuego estadoJuego = EEstadoJuego.Parado;
+	
+	private PlayMakerFSM m_controlador;
+	private List<GameObject> cajas = new List<GameObject>();
+	private int nivelActual;
+	private float kTiempoDesaparicion = 1.01f;
+	private float kRetardoFinal = 0.05f;
+	
+	public void Awake ()
+	{
+		m_controlador = (PlayMakerFSM)gameObject.GetComponent("PlayMakerFSM");
+	}
+	
+	public void comenzarJuego ()
+	{
+		nivelActual = 1;
+		colocarCajas();
+		pelota.aparecerBola(nivelActual);
+	}
+	
+	public void colocarCajas ()
+	{
+		// Rows of numCajas/numFilas bricks spread over the posicionador, as the other games lay their pieces.
+		int cajasPorFila = numCajas/numFilas;
+		float izquierda = posicionador.position.x - posicionador.lossyScale.x/2;
+		float arriba = posicionador.position.y + posicionador.lossyScale.y/2;
+		float anchoColumna = posicionador.lossyScale.x/(cajasPorFila-1);
+		float altoFila = posicionador.lossyScale.y/(numFilas-1);
+		for (int i=0;i<numCajas;i++) {
+			Transform caja = PoolManager.Pools["Arkanoid"].Spawn(cajaPrefab.transform);
+			caja.parent = transform;
+			caja.position = new Vector3(izquierda + anchoColumna*(i%cajasPorFila), arriba - altoFila*(i/cajasPorFila), posicionador.position.z);
+			((JuegoArkanoidCaja)caja.GetComponent("JuegoArkanoidCaja")).cambiarFrame(nivelActual, i);
+			cajas.Add(caja.gameObject);
+		}
+	}
+	
+	public IEnumerator cajaTocada (GameObject caja)
+	{
+		// A brick counts once; its collider stays off until cambiarFrame lays it again.
+		if (!cajas.Remove(caja)) yield break;
+		caja.collider.enabled = false;
+		((JuegoArkanoidCaja)caja.GetComponent("JuegoArkanoidCaja")).cajaDesapareer();
+		if (cajas.Count > 0) yield break;
+		m_controlador.SendEvent("Nivel Superado");
+		// The last brick finishes vanishing before the next level is laid.
+		yield return new WaitForSeconds(kTiempoDesaparicion);
+		nivelActual++;
+		colocarCajas();
+	}
+	
+	public void pelotaTocadoSuelo ()
+	{
+		m_controlador.SendEvent("Bola Perdida");
+	}
+	
+	public void nuevaPelota (int nivel)
+	{
+		pelota.aparecerBola(nivel);
+	}
+	
+	public void palaTocada ()
+	{
+		m_controlador.SendEvent("Pala Tocada");
+	}
+	
+	public void Update ()
+	{
+		if (estadoJuego == EEstadoJuego.Parado) return;
+		Vector3 pantalla;
+		if (Input.touchCount > 0) pantalla = Input.GetTouch(0).position;
+		else if (Input.GetMouseButton(0)) pantalla = Input.mousePosition;
+		else return;
+		// The paddle follows the finger's or the mouse's x.
+		Vector3 posicionPala = pelota.palaTocadora.transform.position;
+		posicionPala.x = Camera.main.ScreenToWorldPoint(pantalla).x;
+		pelota.palaTocadora.transform.position = posicionPala;
+	}
+	
+	public void finalizarJuego ()
+	{
+		estadoJuego = EEstadoJuego.Parado;
+		for (int i=0;i<cajas.Count;i++) {
+			JuegoArkanoidCaja caja = (JuegoArkanoidCaja)cajas[i].GetComponent("JuegoArkanoidCaja");
+			caja.StartCoroutine(caja.cajaDesaparecerConRetraso(i*kRetardoFinal));
+		}
+		cajas.Clear();
+		m_controlador.SendEvent("Terminar Juego");
+	}
+}
