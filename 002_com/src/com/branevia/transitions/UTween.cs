@@ -136,7 +136,9 @@ namespace com.branevia.transitions {
 						// write one property at once. With skipRender true, those tweens fire
 						// onComplete and stop where they are instead of jumping to their end
 						// values.
-						KillTweensOf( _target, true );
+						foreach( UTween other in tweenList.ToArray() ) {
+							if( other != this && other._target == _target ) other.Complete( true );
+						}
 						break;
 					case "runBackwards":
 						_runBackwards = true;
