@@ -199,7 +199,17 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
 		}
 
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
 		static MethodInfo FindMethod(Type type, string name, bool withArgument)
+		{
+			string key = type.FullName + "." + name + withArgument;
+			MethodInfo found;
+			if (!methods.TryGetValue(key, out found)) methods[key] = found = LookUp(type, name, withArgument);
+			return found;
+		}
+
+		static MethodInfo LookUp(Type type, string name, bool withArgument)
 		{
 			MethodInfo best = null;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
