@@ -145,7 +145,8 @@ namespace UnityEngine
 		static void DestroyNow(Object obj)
 		{
 			Component c = obj as Component;
-			if (c != null)
+			// A component already gone with its object is still a component, not a game object.
+			if ((object)c != null)
 			{
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
