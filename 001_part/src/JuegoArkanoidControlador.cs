@@ -24,8 +24,6 @@ public class JuegoArkanoidControlador : MonoBehaviour
 	private PlayMakerFSM m_controlador;
 	private List<GameObject> cajas = new List<GameObject>();
 	private int nivelActual;
-	private float kTiempoDesaparicion = 1.01f;
-	private float kRetardoFinal = 0.05f;
 	
 	public void Awake ()
 	{
@@ -58,14 +56,12 @@ public class JuegoArkanoidControlador : MonoBehaviour
 	
 	public IEnumerator cajaTocada (GameObject caja)
 	{
-		// A brick counts once; its collider stays off until cambiarFrame lays it again.
+		// A brick counts once, and not at all once finalizarJuego has sent it away; its collider stays off until cambiarFrame lays it again.
 		if (!cajas.Remove(caja)) yield break;
 		caja.collider.enabled = false;
 		((JuegoArkanoidCaja)caja.GetComponent("JuegoArkanoidCaja")).cajaDesapareer();
 		if (cajas.Count > 0) yield break;
 		m_controlador.SendEvent("Nivel Superado");
-		// The last brick finishes vanishing before the next level is laid.
-		yield return new WaitForSeconds(kTiempoDesaparicion);
 		nivelActual++;
 		colocarCajas();
 	}
@@ -102,8 +98,9 @@ public class JuegoArkanoidControlador : MonoBehaviour
 	{
 		estadoJuego = EEstadoJuego.Parado;
 		for (int i=0;i<cajas.Count;i++) {
+			// The brick staggers its own vanishing by i.
 			JuegoArkanoidCaja caja = (JuegoArkanoidCaja)cajas[i].GetComponent("JuegoArkanoidCaja");
-			caja.StartCoroutine(caja.cajaDesaparecerConRetraso(i*kRetardoFinal));
+			caja.StartCoroutine(caja.cajaDesapareer(i));
 		}
 		cajas.Clear();
 		m_controlador.SendEvent("Terminar Juego");
