@@ -102,9 +102,6 @@ public class EZAnimator : MonoBehaviour
     static EZAnimator instance;
     readonly List<EZAnimation> running = new List<EZAnimation>();
 
-    // Host side: how many animations are running.
-    public static int RunningCount { get { return instance == null ? 0 : instance.running.Count; } }
-
     internal static void Add(EZAnimation anim)
     {
         if (instance == null)
