@@ -43,6 +43,8 @@ namespace UnityEngine
 			FrameCount = 0;
 			Time.time = Time.deltaTime = Time.realtime = 0f;
 			Time.timeScale = 1f;
+			Application.targetFrameRate = 0;
+			Application.systemLanguage = SystemLanguage.Spanish;
 			Screen.width = 1024;
 			Screen.height = 768;
 			Input.touchList = new Touch[0];
