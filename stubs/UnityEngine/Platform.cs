@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool multiTouchEnabled { get { return true; } }
+		public static bool multiTouchEnabled = true;
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
