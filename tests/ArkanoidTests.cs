@@ -167,6 +167,21 @@ public class ArkanoidTests
 	}
 
 	[Fact]
+	public void LaBolaLanzadaConLaPalaEnMovimientoSaleAlOtroLado()
+	{
+		controlador.comenzarJuego();
+		EngineHost.PressMouse(new Vector2(512, 100));
+		for (int i = 0; i < 42; i++)
+		{
+			EngineHost.MoveMouse(new Vector2(512 - 4 * i, 100));
+			EngineHost.Frame();
+		}
+		Assert.Equal(EEstadoJuego.Jugando, controlador.estadoJuego);
+		Vector3 v = pelota.rigidbody.velocity;
+		Assert.Equal(-0.5f, v.x / v.y, 3);
+	}
+
+	[Fact]
 	public void FinalizarJuegoRetiraLasCajasYTermina()
 	{
 		Comenzar();

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,9 +12,13 @@ public class TetrisTests
 	static CreaPiezasScript Tablero(int semilla)
 	{
 		Escena.Nueva();
+		return Montar(semilla);
+	}
+
+	// The level's objects, as the scene holds them.
+	static CreaPiezasScript Montar(int semilla)
+	{
 		Random.seed = semilla;
-		// The ghosts cache is static: forget those of an earlier scene.
-		((Hashtable)typeof(PiezaScript).GetField("arrayFantasmas", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Bloque(-3, 0, 0.9f, 20);
 		Bloque(3, 0, 0.9f, 20);
 		Bloque(0, -4, 7, 0.9f);
@@ -155,6 +158,62 @@ public class TetrisTests
 		EngineHost.Run(0.2f);
 		Assert.Equal(new Vector3(0, -2, 0), p.transform.position);
 		Assert.Equal(new[] { "Colocada Pieza" }, Maquina(p).sentEvents);
+		Assert.False(fantasma.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void UnaPiezaNoEntraEnUnaCasillaOcupada()
+	{
+		CreaPiezasScript c = Tablero(1);
+		PiezaScript p = EnJuego(c);
+		Parte(c.transform, 1, -1);
+		EngineHost.Frame();
+		p.MoverAbajo();
+		EngineHost.Run(0.2f);
+		Assert.Equal(0f, p.transform.position.y);
+		Assert.Equal(new[] { "Posicion No Valida" }, Maquina(p).sentEvents);
+	}
+
+	[Fact]
+	public void UnaPiezaGiradaVuelveDelPoolSinGirar()
+	{
+		CreaPiezasScript c = Tablero(1);
+		PiezaScript p = EnJuego(c);
+		p.Rotar();
+		EngineHost.Run(0.2f);
+		Assert.Equal(90f, p.transform.eulerAngles.z, 3);
+		p.Destruir();
+		EngineHost.Frame();
+		c.crearNuevaPieza();
+		Assert.Same(p.transform, c.transform.Find("Pieza2"));
+		Assert.Equal(0f, p.transform.eulerAngles.z, 3);
+	}
+
+	[Fact]
+	public void TrasCargarOtraVezElNivelLaSegundaPartidaTieneFantasma()
+	{
+		// Three pieces leave ghosts of shapes 0 and 1; the level loaded again with the same seed plays shape 0 first.
+		CreaPiezasScript c = Tablero(1);
+		for (int i = 0; i < 3; i++)
+		{
+			PiezaScript jugada = EnJuego(c);
+			jugada.ActualizarFantasma();
+			jugada.BajarDeGolpe();
+			EngineHost.Run(0.3f);
+		}
+		Application.LoadLevel("JuegoTetris");
+		EngineHost.Frame();
+		c = Montar(1);
+		PiezaScript p = EnJuego(c);
+		p.ActualizarFantasma();
+		EngineHost.Frame();
+		Transform fantasma = c.transform.Find("Fantasma-" + p.name);
+		Assert.True(fantasma.gameObject.activeInHierarchy);
+		Assert.Equal(new Vector3(0, -3, 0), fantasma.position);
+		JuegoTetrisControlHelper ayuda = new GameObject("Ayuda").AddComponent<JuegoTetrisControlHelper>();
+		ayuda.tetrisControlador = c;
+		ayuda.finalizarJuego();
+		Assert.Equal("Terminar Juego", Maquina(c).sentEvents.Last());
 		Assert.False(fantasma.gameObject.activeSelf);
 	}
 

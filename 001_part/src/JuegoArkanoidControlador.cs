@@ -84,14 +84,15 @@ public class JuegoArkanoidControlador : MonoBehaviour
 	public void Update ()
 	{
 		if (estadoJuego == EEstadoJuego.Parado) return;
-		Vector3 pantalla;
-		if (Input.touchCount > 0) pantalla = Input.GetTouch(0).position;
-		else if (Input.GetMouseButton(0)) pantalla = Input.mousePosition;
-		else return;
-		// The paddle follows the finger's or the mouse's x.
+		// The paddle follows the finger's or the mouse's x; its rigidbody gets the speed of that move,
+		// which the ball reads at launch.
 		Vector3 posicionPala = pelota.palaTocadora.transform.position;
-		posicionPala.x = Camera.main.ScreenToWorldPoint(pantalla).x;
+		float xAnterior = posicionPala.x;
+		if (Input.touchCount > 0) posicionPala.x = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position).x;
+		else if (Input.GetMouseButton(0)) posicionPala.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
 		pelota.palaTocadora.transform.position = posicionPala;
+		float velocidadX = Time.deltaTime > 0 ? (posicionPala.x - xAnterior)/Time.deltaTime : 0;
+		pelota.palaTocadora.rigidbody.velocity = new Vector3(velocidadX, 0, 0);
 	}
 	
 	public void finalizarJuego ()

@@ -31,7 +31,10 @@ public class PiezaScript : MonoBehaviour
 		foreach (DictionaryEntry entrada in arrayFantasmas)
 		{
 			GameObject fantasmaGuardado = (GameObject)entrada.Value;
-			fantasmaGuardado.SetActiveRecursively(false);
+			if (fantasmaGuardado != null)
+			{
+				fantasmaGuardado.SetActiveRecursively(false);
+			}
 		}
 	}
 
@@ -59,7 +62,8 @@ public class PiezaScript : MonoBehaviour
 	/// </summary>
 	public void crearFantasma()
 	{
-		if (arrayFantasmas.ContainsKey(tipoPieza))
+		// A ghost destroyed with its board, as by a level load, is made again.
+		if (arrayFantasmas.ContainsKey(tipoPieza) && (GameObject)arrayFantasmas[tipoPieza] != null)
 		{
 			fantasma = (GameObject)arrayFantasmas[tipoPieza];
 			fantasma.SetActiveRecursively(true);
@@ -173,8 +177,15 @@ public class PiezaScript : MonoBehaviour
 	{
 		bool colision = false;
 		RaycastHit impacto;
-		// Layer 25 is never tested.
+		// Layer 25 is never tested: the piece's own parts sit there during the check, so only other
+		// pieces' parts are hit.
 		int mascaraCapas = ~(1 << 25);
+		int capaPartes = 0;
+		foreach (Transform parte in transform)
+		{
+			capaPartes = parte.gameObject.layer;
+			parte.gameObject.layer = 25;
+		}
 		foreach (Transform parte in transform)
 		{
 			Vector3 inicio = parte.position;
@@ -186,6 +197,10 @@ public class PiezaScript : MonoBehaviour
 			{
 				colision = true;
 			}
+		}
+		foreach (Transform parte in transform)
+		{
+			parte.gameObject.layer = capaPartes;
 		}
 		return !colision;
 	}

@@ -49,7 +49,7 @@ public class SpawnPool
         group = new GameObject(poolName).transform;
     }
 
-    // A despawned copy of the prefab if there is one, else a new copy; put under group, activated, sent OnSpawned.
+    // A despawned copy of the prefab if there is one, else a new copy; at the prefab's pose, put under group, activated, sent OnSpawned.
     public Transform Spawn(Transform prefab)
     {
         instances.RemoveAll(i => i.transform == null);
@@ -62,6 +62,8 @@ public class SpawnPool
         }
         inst.spawned = true;
         inst.transform.parent = group;
+        inst.transform.position = prefab.position;
+        inst.transform.rotation = prefab.rotation;
         inst.transform.gameObject.SetActiveRecursively(true);
         inst.transform.gameObject.SendMessage("OnSpawned");
         return inst.transform;

@@ -76,12 +76,15 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			// A destroyed object throws when used, as in the engine.
+			if (destroyed) throw new InvalidOperationException("The object " + name + " has been destroyed but is still used.");
 			activeField = value;
 			if (value) EngineHost.Awaken(this);
 		}
 
 		public void SetActiveRecursively(bool value)
 		{
+			if (destroyed) throw new InvalidOperationException("The object " + name + " has been destroyed but is still used.");
 			activeField = value;
 			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(value);
 			if (value) EngineHost.Awaken(this);
