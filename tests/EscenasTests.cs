@@ -245,4 +245,12 @@ public class EscenasTests
 		GameObjectHelper.SetLayerRecursively(pelota.transform, 9);
 		Assert.All(new[] { pelota, pared, nieto }, g => Assert.Equal(9, g.layer));
 	}
+
+	[Fact]
+	public void ElCodigoDeDhSeEjecutaAlCargarLaEscena()
+	{
+		Escena.Nueva();
+		new GameObject("dh").AddComponent<dh>();
+		Assert.Equal(new[] { "lol" }, EngineHost.Log);
+	}
 }

@@ -110,6 +110,18 @@ public class FrameworkTests
 	}
 
 	[Fact]
+	public void UnTimerCuentaSuRetrasoDesdeQueSeCrea()
+	{
+		Sistema();
+		float creado = -1, disparado = -1;
+		// Made in a callback while Core.Update is still walking the timers after it.
+		new Timer(0.05f, () => { creado = Time.time; new Timer(0.1f, () => disparado = Time.time); });
+		new Timer(5f, null);
+		EngineHost.Run(0.5f);
+		Assert.True(disparado - creado >= 0.1f, "disparado a los " + (disparado - creado));
+	}
+
+	[Fact]
 	public void SistemaArrancaEnviosYColasUnoTrasOtro()
 	{
 		GameObject sistema = Sistema();

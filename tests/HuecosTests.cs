@@ -66,19 +66,18 @@ public class HuecosTests
 
 	static Vector2 EnPantalla(Vector3 p) { return Camera.main.WorldToScreenPoint(p); }
 
-	// The player presses on the piece, moves the mouse frame by frame by what the piece still lacks to reach the goal, and releases.
+	// The player presses on the piece, moves the mouse in a straight line to the goal over 20 frames, and releases.
 	static void Arrastrar(Transform pieza, Vector3 meta)
 	{
-		Vector2 raton = EnPantalla(pieza.position);
-		EngineHost.PressMouse(raton);
+		Vector2 inicio = EnPantalla(pieza.position), fin = EnPantalla(meta);
+		EngineHost.PressMouse(inicio);
 		EngineHost.Frame();
-		for (int i = 0; i < 20; i++)
+		for (int i = 1; i <= 20; i++)
 		{
-			raton += EnPantalla(meta) - EnPantalla(pieza.position);
-			EngineHost.MoveMouse(raton);
+			EngineHost.MoveMouse(inicio + (fin - inicio) * (i / 20f));
 			EngineHost.Frame();
 		}
-		EngineHost.ReleaseMouse(raton);
+		EngineHost.ReleaseMouse(fin);
 		EngineHost.Frame();
 	}
 

@@ -51,6 +51,18 @@ public class InterfazTests
 	}
 
 	[Fact]
+	public void AnimarColorLlevaElTextoAEseColor()
+	{
+		Escena.Nueva();
+		GameObject go = new GameObject("Texto");
+		go.AddComponent<MeshRenderer>();
+		JuegosTextoScript texto = go.AddComponent<JuegosTextoScript>();
+		texto.animarColor(Color.red);
+		EngineHost.Run(texto.k_TiempoAnimaciones);
+		Assert.Equal(Color.red, go.renderer.material.color);
+	}
+
+	[Fact]
 	public void TextoGrandeApareceDesapareceYSeApaga()
 	{
 		Escena.Nueva();

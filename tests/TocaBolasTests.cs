@@ -206,7 +206,8 @@ public class TocaBolasTests
 		EngineHost.Run(1f);
 		Assert.False(juego.paredSuelo.renderer.enabled);
 		Assert.Equal(0f, juego.paredSuelo.localScale.x);
-		Assert.Equal(Vector3.zero, b.transform.localScale);
+		Assert.True(b == null);
+		Assert.Empty(Bolas());
 	}
 
 	static winLost Reloj(string puntos)
@@ -242,7 +243,7 @@ public class TocaBolasTests
 		w = Reloj("6999");
 		a = Poner(rojo, 0, 0);
 		EngineHost.Run(180f, 0.25f);
-		Assert.Equal("You lost! You haven't collected 3000", w.winText.text);
+		Assert.Equal("You lost! You haven't collected 7000", w.winText.text);
 		Assert.True(w.winText.enabled && !juego.enabled && a != null);
 		Assert.False(a.GetComponent<zlock>().enabled || killer.enable);
 		Assert.True(ballsound.volumeUp);

@@ -221,7 +221,9 @@ public class JuegoTocaBolasControlador : MonoBehaviour {
 				
 				// Each ball shrinks over a random 0.5 to 0.95 seconds and is then destroyed; the
 				// argument is not used.
-				iTween.ScaleTo(child.gameObject, iTween.Hash("scale", Vector3.zero, "time", (0.5f+UnityEngine.Random.Range(0,0.45f)), "easetype", iTween.EaseType.easeInOutSine, "oncomplete","Destroy","oncompletetarget", child.gameObject));
+				float tiempoEncoger = 0.5f+UnityEngine.Random.Range(0,0.45f);
+				iTween.ScaleTo(child.gameObject, iTween.Hash("scale", Vector3.zero, "time", tiempoEncoger, "easetype", iTween.EaseType.easeInOutSine));
+				Destroy(child.gameObject, tiempoEncoger);
 	
 			}
 		}

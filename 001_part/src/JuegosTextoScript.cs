@@ -69,6 +69,7 @@ public class JuegosTextoScript : MonoBehaviour {
 	
 	public virtual void animarColor(Color color){
 		
+		iTween.ColorTo(gameObject, iTween.Hash("color", color, "time", k_TiempoAnimaciones));
 		
 	}
 	

@@ -27,7 +27,7 @@ public class winLost : MonoBehaviour
         {
             if (int.Parse(guiText.text) <= 0 && int.Parse(scores.guiText.text) < 7000)
             {
-                winText.guiText.text = "You lost! You haven't collected 3000";
+                winText.guiText.text = "You lost! You haven't collected 7000";
                 winText.enabled = true;
                 // On a loss, balls stop being counted and lose their rotation lock, and collision
                 // sounds stop fading out.

@@ -182,6 +182,8 @@ namespace UnityEngine
 			if (mb == null || mb.awoken) return;
 			mb.awoken = true;
 			Invoke(mb, "Awake");
+			// A UnityScript script's top-level code, kept in Main, runs as the instance loads.
+			Invoke(mb, "Main");
 		}
 
 		static void Invoke(MonoBehaviour mb, string method)

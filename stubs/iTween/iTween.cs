@@ -148,7 +148,7 @@ public class iTween : MonoBehaviour
 		source.PlayOneShot(clip);
 	}
 
-	/// <summary>An immediate step: moves the object toward "position" by deltaTime/time of the way.</summary>
+	/// <summary>An immediate step toward "position", smoothed over a twentieth of "time": deltaTime/(time/20) of the way.</summary>
 	public static void MoveUpdate(GameObject target, Hashtable args)
 	{
 		if (target == null) return;
@@ -158,7 +158,7 @@ public class iTween : MonoBehaviour
 		Vector3 cur = isLocal ? tr.localPosition : tr.position;
 		Vector3 goal = Vec(h, "position", cur, t => isLocal ? t.localPosition : t.position);
 		float time = Num(h, "time", 1f);
-		float k = time > 0f ? Mathf.Clamp01(Time.deltaTime / time) : 1f;
+		float k = time > 0f ? Mathf.Clamp01(Time.deltaTime / (time / 20f)) : 1f;
 		Vector3 next = cur + (goal - cur) * k;
 		if (isLocal) tr.localPosition = next; else tr.position = next;
 	}

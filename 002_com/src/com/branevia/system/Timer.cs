@@ -13,7 +13,7 @@ namespace com.branevia.system
 	public class Timer : IUpdateable
 	{
 		protected float _delay;
-		protected float _elapsed;
+		protected float _start;
 		protected Action _callback;
 		
 		/// <summary>
@@ -25,6 +25,7 @@ namespace com.branevia.system
 		{
 			_delay = p_delay;
 			_callback = p_callback;
+			_start = Time.time;
 			Core.Add<IUpdateable>( this );
 		}
 		
@@ -49,12 +50,11 @@ namespace com.branevia.system
 		/// <summary>
 		/// 	#METHOD: Update
 		/// 	#SYNTAX: public void Update();
-		///     #DESCRIPTION: Counts the frame's time and calls back once the delay has passed
+		///     #DESCRIPTION: Calls back once the delay has passed since the timer was made
 		/// </summary>
 		public void Update()
 		{
-			_elapsed += Time.deltaTime;
-			if ( _elapsed < _delay ) return;
+			if ( Time.time - _start < _delay ) return;
 			// Removed before calling back, so the callback may start new timers or clear them all.
 			Core.Remove<IUpdateable>( this );
 			if ( _callback != null ) _callback();
