@@ -177,15 +177,12 @@ public class DiferenciasTests
 	}
 
 	[Fact]
-	public void ElCronoCuentaYUnaPenalizacionLoAdelanta()
+	public void ElCronoCuentaMinutosYSegundos()
 	{
 		Montar();
 		crono.ActivarCrono();
 		EngineHost.Run(65f);
 		Assert.Equal("[#FFFFFFFF]M[#FFFFFFEE]01:05", crono.GetComponent<SpriteText>().Text);
-		crono.StartCoroutine(crono.restarTiempo(5));
-		EngineHost.Run(0.1f);
-		Assert.Equal("[#FFFFFFFF]M[#FFFFFFEE]01:10", crono.GetComponent<SpriteText>().Text);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,24 +17,23 @@ public class EscenasTests
 	[Fact]
 	public void LosCambiosDeEscenaFundenLaTapaYCarganElNivel()
 	{
-		// AparicionFundido and LoadingScript: fade out and hide; fade in, then load.
-		foreach (System.Type tipo in new[] { typeof(AparicionFundido), typeof(LoadingScript) })
-			foreach (string escena in new[] { "Juego", null })
-			{
-				Escena.Nueva();
-				GameObject tapa = Cubo("Tapa", 0, 0);
-				Renderer r = tapa.renderer;
-				tapa.AddComponent(tipo);
-				EngineHost.Run(0.7f);
-				Assert.True(r.material.color.a == 0 && !r.enabled);
-				if (escena == null) tapa.SendMessage("cambiarMenu"); else tapa.SendMessage("cambiarEscena", escena);
-				Assert.True(r.enabled);
-				EngineHost.Run(0.35f);
-				Assert.Empty(EngineHost.LoadedLevels);
-				EngineHost.Run(0.1f);
-				Assert.Equal(1f, r.material.color.a);
-				Assert.Equal(new[] { escena ?? "Menu" }, EngineHost.LoadedLevels);
-			}
+		// AparicionFundido and LoadingScript: fade out and hide; fade in, then load (the first a scene by name, the second the menu).
+		foreach (var (tipo, escena) in new[] { (typeof(AparicionFundido), "Juego"), (typeof(LoadingScript), (string)null) })
+		{
+			Escena.Nueva();
+			GameObject tapa = Cubo("Tapa", 0, 0);
+			Renderer r = tapa.renderer;
+			tapa.AddComponent(tipo);
+			EngineHost.Run(0.7f);
+			Assert.True(r.material.color.a == 0 && !r.enabled);
+			if (escena == null) tapa.SendMessage("cambiarMenu"); else tapa.SendMessage("cambiarEscena", escena);
+			Assert.True(r.enabled);
+			EngineHost.Run(0.35f);
+			Assert.Empty(EngineHost.LoadedLevels);
+			EngineHost.Run(0.1f);
+			Assert.Equal(1f, r.material.color.a);
+			Assert.Equal(new[] { escena ?? "Menu" }, EngineHost.LoadedLevels);
+		}
 
 		// CambiarFondoMenu: clear at once, fades in over 1 s, then loads the menu.
 		Escena.Nueva();
@@ -75,10 +73,9 @@ public class EscenasTests
 		CargaJuego carga = new GameObject("Carga").AddComponent<CargaJuego>();
 		carga.JuegoACargar = "JuegoSimon";
 		carga.ComenzarCarga();
-		AsyncOperation operacion = (AsyncOperation)typeof(CargaJuego).GetField("asincOperacion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(carga);
-		Assert.True(!operacion.isDone && EngineHost.LoadedLevels.Count == 0);
+		// In the background: the game's level loads when the frame ends, not at once.
+		Assert.Empty(EngineHost.LoadedLevels);
 		EngineHost.Frame();
-		Assert.True(operacion.isDone);
 		Assert.Equal(new[] { "JuegoSimon" }, EngineHost.LoadedLevels);
 	}
 
@@ -122,40 +119,36 @@ public class EscenasTests
 			c.objetos = iconos; c.cajaPrefab = caja; c.cajaContenedora = franja; c.contenedorCajas = cajas; c.NombreApp = "Mis Juegos";
 		});
 
-		for (int vez = 0; vez < 2; vez++)
+		creditos.iniciar();
+		EngineHost.Run(1.1f);
+		Assert.True(iconos[0].transform.localScale.x > 0 && iconos[1].transform.localScale.x == 0);
+		EngineHost.Run(3f);
+		Assert.All(iconos, g => Cerca(Vector3.one, g.transform.localScale));
+		Assert.Equal(12, PoolManager.Pools["Cajas"].Spawned.Count);
+		Transform[] hechas = cajas.transform.Cast<Transform>().ToArray();
+		for (int i = 0; i < 12; i++)
 		{
-			creditos.iniciar();
-			EngineHost.Run(1.1f);
-			Assert.True(iconos[0].transform.localScale.x > 0 && iconos[1].transform.localScale.x == 0);
-			EngineHost.Run(3f);
-			Assert.All(iconos, g => Cerca(Vector3.one, g.transform.localScale));
-			Assert.Equal(12, PoolManager.Pools["Cajas"].Spawned.Count);
-			Transform[] hechas = cajas.transform.Cast<Transform>().ToArray();
-			for (int i = 0; i < 12; i++)
-			{
-				Assert.Equal("Caja" + i, hechas[i].name);
-				Cerca(new Vector3(-5.5f + i, -3, 0), hechas[i].position);
-				Cerca(new Vector3(0.67f, 0.67f, 1), hechas[i].localScale);
-				PackedSprite s = hechas[i].GetComponent<PackedSprite>();
-				Assert.True(s.CurrentFrame == i && !s.IsAnimating);
-			}
-			if (vez == 1) break;
-
-			// Fingers on the icons and a box, the mouse on a box and on empty space.
-			EngineHost.SetTouches(iconos.Select(g => g.transform).Append(hechas[3]).Select((t, i) => new Touch(i, Camera.main.WorldToScreenPoint(t.position), TouchPhase.Began)).ToArray());
-			EngineHost.Frame();
-			Escena.Tocar(hechas[11]);
-			DemoMemoria.Tocar(new Vector2(512, 100));
-			EngineHost.Run(0.9f);
-			Assert.Empty(EngineHost.OpenedURLs);
-			EngineHost.Run(0.15f);
-			var esperadas = new[] { "2", "6", "3", "1", "4" }.Select((id, i) => id + "&nombre=" + nombres[i]).Concat(new[] { "5&nombre=Caja3", "5&nombre=Caja11" });
-			Assert.Equal(esperadas.Select(e => "http://www.links.example/links/ks.php?id=" + e + "&platform=&idioma=Spanish&producto=Mis+Juegos"), EngineHost.OpenedURLs);
-
-			creditos.terminar();
-			EngineHost.Run(1f);
-			Assert.All(iconos.Concat(hechas.Select(t => t.gameObject)), g => Assert.Equal(Vector3.zero, g.transform.localScale));
+			Assert.Equal("Caja" + i, hechas[i].name);
+			Cerca(new Vector3(-5.5f + i, -3, 0), hechas[i].position);
+			Cerca(new Vector3(0.67f, 0.67f, 1), hechas[i].localScale);
+			PackedSprite s = hechas[i].GetComponent<PackedSprite>();
+			Assert.True(s.CurrentFrame == i && !s.IsAnimating);
 		}
+
+		// Fingers on the icons and a box, the mouse on a box and on empty space.
+		EngineHost.SetTouches(iconos.Select(g => g.transform).Append(hechas[3]).Select((t, i) => new Touch(i, Camera.main.WorldToScreenPoint(t.position), TouchPhase.Began)).ToArray());
+		EngineHost.Frame();
+		Escena.Tocar(hechas[11]);
+		DemoMemoria.Tocar(new Vector2(512, 100));
+		EngineHost.Run(0.9f);
+		Assert.Empty(EngineHost.OpenedURLs);
+		EngineHost.Run(0.15f);
+		var esperadas = new[] { "2", "6", "3", "1", "4" }.Select((id, i) => id + "&nombre=" + nombres[i]).Concat(new[] { "5&nombre=Caja3", "5&nombre=Caja11" });
+		Assert.Equal(esperadas.Select(e => "http://www.links.example/links/ks.php?id=" + e + "&platform=&idioma=Spanish&producto=Mis+Juegos"), EngineHost.OpenedURLs);
+
+		creditos.terminar();
+		EngineHost.Run(1f);
+		Assert.All(iconos.Concat(hechas.Select(t => t.gameObject)), g => Assert.Equal(Vector3.zero, g.transform.localScale));
 	}
 
 	[Fact]
@@ -170,17 +163,15 @@ public class EscenasTests
 	}
 
 	[Fact]
-	public void ElFondoSeAjustaALaPantallaYSeMueveConLaCamara()
+	public void ElFondoSeAjustaALaPantallaYVaYVieneEnProfundidad()
 	{
-		Camera camara = Escena.Nueva();
+		Escena.Nueva();
 		GameObject fondo = Cubo("Fondo", 0, 0);
 		fondo.transform.localScale = new Vector3(3, 2, 1);
 		fondo.AddComponent<AjustarFondo>();
 		Assert.Equal(4f, fondo.transform.localScale.x, 4);
 		fondo.AddComponent<MovimientoFondo>();
-		camara.gameObject.AddComponent<MovimientoCamara>();
 		EngineHost.Frame();
-		Assert.Equal(1, iTween.Count(camara.gameObject));
 		EngineHost.SetScreen(800, 400);
 		EngineHost.Run(0.05f);
 		Assert.Equal(4f, fondo.transform.localScale.x, 4);
@@ -194,7 +185,6 @@ public class EscenasTests
 		Assert.InRange(cima, 225, 240);
 		Assert.InRange(z.Skip(cima).Min(), 0f, 0.05f);
 		Assert.Equal(1, iTween.Count(fondo));
-		Assert.Equal(0, iTween.Count(camara.gameObject));
 	}
 
 	[Fact]

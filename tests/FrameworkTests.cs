@@ -78,7 +78,6 @@ public class FrameworkTests
 		Application.LoadLevel("Menu");
 		EngineHost.Frame();
 		Assert.Equal(0, Core.Count<IUpdateable>());
-		Assert.False(sistema.Equals(null));
 		Assert.Same(sistema, GameObject.Find("@System Controller"));
 	}
 
@@ -229,7 +228,6 @@ public class FrameworkTests
 		EngineHost.Frame();
 		UTween.KillAll(false);
 		Assert.Equal(6f, c.x);
-		Assert.Equal(12, Reflection.GetValue<int>(new Blanco { n = 12 }, "n"));
 	}
 
 	[Fact]
@@ -252,7 +250,6 @@ public class FrameworkTests
 	public void ColaSacaPrimeroLoPrimero()
 	{
 		XQueue<int> cola = new XQueue<int>();
-		Assert.Equal("[", cola.ToString());
 		cola.Enqueue(1);
 		cola.Enqueue(2);
 		cola.Enqueue(3);

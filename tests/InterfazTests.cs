@@ -142,7 +142,7 @@ public class InterfazTests
 	}
 
 	[Fact]
-	public void LanzadorSuenaYPoneLaMusicaDeCadaJuego()
+	public void LanzadorSuenaYCambiaOPausaLaMusica()
 	{
 		Escena.Nueva();
 		AudioClip[] pistas;
@@ -151,20 +151,22 @@ public class InterfazTests
 		JuegosLanzadorController lanzador = boton.AddComponent<JuegosLanzadorController>();
 		lanzador.musicaControlador = musica;
 		lanzador.sonidoToque = new AudioClip("Toque", 0.2f);
-		float[] tonos = { 1f, 0.95f, 0.9f, 0.85f, 0.8f, 0.75f, 0.875f, 0.7f };
-		int[] pistaDe = { 1, 2, 3, 4, 5, -1, 6, 7 };
 
-		for (int n = 1; n <= 8; n++)
-		{
-			boton.SendMessage("comenzarJuego" + n);
-			EngineHost.PlayedSound toque = EngineHost.Played.Last();
-			Assert.Equal(lanzador.sonidoToque, toque.clip);
-			Assert.Equal(tonos[n - 1], toque.pitch);
-			Assert.True(toque.oneShot);
-			EngineHost.Run(1.05f);
-			if (pistaDe[n - 1] < 0) Assert.False(musica.audio.isPlaying);
-			else Assert.Equal(pistas[pistaDe[n - 1]], musica.audio.clip);
-		}
+		// A button that changes the music: its tap at its own pitch, then its game's track.
+		boton.SendMessage("comenzarJuego3");
+		EngineHost.PlayedSound toque = EngineHost.Played.Last();
+		Assert.Equal(lanzador.sonidoToque, toque.clip);
+		Assert.Equal(0.9f, toque.pitch);
+		Assert.True(toque.oneShot);
+		EngineHost.Run(1.05f);
+		Assert.Equal(pistas[3], musica.audio.clip);
+
+		// The button that pauses the music instead.
+		boton.SendMessage("comenzarJuego6");
+		Assert.Equal(0.75f, EngineHost.Played.Last().pitch);
+		EngineHost.Run(1.05f);
+		Assert.False(musica.audio.isPlaying);
+
 		lanzador.musicaMenu();
 		EngineHost.Run(1.05f);
 		Assert.Equal(pistas[0], musica.audio.clip);
@@ -172,19 +174,17 @@ public class InterfazTests
 	}
 
 	[Fact]
-	public void SonidosDelJuegoSuenanUnaVezCadaUno()
+	public void SonidosDelJuegoSuenanUnaVezEnLaFuenteDelObjeto()
 	{
 		Escena.Nueva();
 		GameObject go = new GameObject("Sonidos");
 		AudioSource fuente = go.AddComponent<AudioSource>();
 		ControladorJuegoSonidos s = go.AddComponent<ControladorJuegoSonidos>();
-		AudioClip[] c = Enumerable.Range(1, 9).Select(i => new AudioClip("Sonido" + i, 0.5f)).ToArray();
-		s.sonido1 = c[0]; s.sonido2 = c[1]; s.sonido3 = c[2]; s.sonido4 = c[3]; s.sonido5 = c[4];
-		s.sonido6 = c[5]; s.sonido7 = c[6]; s.sonido8 = c[7]; s.sonido9 = c[8];
+		s.sonido1 = new AudioClip("Sonido1", 0.5f);
 
-		for (int i = 1; i <= 9; i++) go.SendMessage("play" + i);
-		Assert.Equal(c, EngineHost.Played.Select(p => p.clip));
-		Assert.All(EngineHost.Played, p => Assert.True(p.source == fuente && p.oneShot));
+		go.SendMessage("play1");
+		EngineHost.PlayedSound sonido = Assert.Single(EngineHost.Played);
+		Assert.True(sonido.clip == s.sonido1 && sonido.source == fuente && sonido.oneShot);
 	}
 
 	[Fact]

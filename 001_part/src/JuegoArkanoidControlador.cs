@@ -25,19 +25,19 @@ public class JuegoArkanoidControlador : MonoBehaviour
 	private List<GameObject> cajas = new List<GameObject>();
 	private int nivelActual;
 	
-	public void Awake ()
+	public virtual void Awake ()
 	{
 		m_controlador = (PlayMakerFSM)gameObject.GetComponent("PlayMakerFSM");
 	}
 	
-	public void comenzarJuego ()
+	public virtual void comenzarJuego ()
 	{
 		nivelActual = 1;
 		colocarCajas();
 		pelota.aparecerBola(nivelActual);
 	}
 	
-	public void colocarCajas ()
+	public virtual void colocarCajas ()
 	{
 		// Rows of numCajas/numFilas bricks spread over the posicionador, as the other games lay their pieces.
 		int cajasPorFila = numCajas/numFilas;
@@ -54,7 +54,7 @@ public class JuegoArkanoidControlador : MonoBehaviour
 		}
 	}
 	
-	public IEnumerator cajaTocada (GameObject caja)
+	public virtual IEnumerator cajaTocada (GameObject caja)
 	{
 		// A brick counts once, and not at all once finalizarJuego has sent it away; its collider stays off until cambiarFrame lays it again.
 		if (!cajas.Remove(caja)) yield break;
@@ -66,22 +66,22 @@ public class JuegoArkanoidControlador : MonoBehaviour
 		colocarCajas();
 	}
 	
-	public void pelotaTocadoSuelo ()
+	public virtual void pelotaTocadoSuelo ()
 	{
 		m_controlador.SendEvent("Bola Perdida");
 	}
 	
-	public void nuevaPelota (int nivel)
+	public virtual void nuevaPelota (int nivel)
 	{
 		pelota.aparecerBola(nivel);
 	}
 	
-	public void palaTocada ()
+	public virtual void palaTocada ()
 	{
 		m_controlador.SendEvent("Pala Tocada");
 	}
 	
-	public void Update ()
+	public virtual void Update ()
 	{
 		if (estadoJuego == EEstadoJuego.Parado) return;
 		Vector3 pantalla;
@@ -94,7 +94,7 @@ public class JuegoArkanoidControlador : MonoBehaviour
 		pelota.palaTocadora.transform.position = posicionPala;
 	}
 	
-	public void finalizarJuego ()
+	public virtual void finalizarJuego ()
 	{
 		estadoJuego = EEstadoJuego.Parado;
 		for (int i=0;i<cajas.Count;i++) {

@@ -5,10 +5,16 @@
 /// </summary>
 public abstract class ConnectionNode
 {
+	private bool _gc;
+
 	/// <summary>
 	/// True once the node has finished and can be dropped.
 	/// </summary>
-	public bool GC { get; protected set; }
+	public bool GC
+	{
+		get { return _gc; }
+		protected set { _gc = value; }
+	}
 
 	public abstract void StartConnection();
 

@@ -1,16 +1,10 @@
 // Stand-in for EZ GUI's UIPanel and UIPanelManager: panels of controls and the manager that brings one in.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    // Host side: the objects added to this panel, in order.
-    public List<GameObject> children = new List<GameObject>();
-
-    public void AddChild(GameObject go)
-    {
-        if (go != null && !children.Contains(go)) children.Add(go);
-    }
+    // Nothing is drawn, so the panel need not keep what is added to it.
+    public void AddChild(GameObject go) { }
 }
 
 public class UIPanelManager : MonoBehaviour

@@ -29,8 +29,7 @@ public class SpawnPoolsDict
         }
     }
 
-    // Host side: which pools exist; forget them all.
-    public bool ContainsKey(string poolName) { return pools.ContainsKey(poolName); }
+    // Host side: forget every pool.
     public void Clear() { pools.Clear(); }
 }
 

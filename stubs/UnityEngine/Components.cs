@@ -29,16 +29,15 @@ namespace UnityEngine
 	// The world box: the local box through the transform's rotation and scale, made axis-aligned.
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
 		public override Bounds bounds
 		{
 			get
 			{
-				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+				Bounds b = new Bounds(transform.position, Vector3.zero);
 				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+					b.Encapsulate(transform.TransformPoint(Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
 				return b;
 			}
 		}
@@ -48,12 +47,10 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		bool sleeping;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
+		public void Sleep() { velocity = Vector3.zero; }
+		public void WakeUp() { }
 	}
 
 	public class Collision
@@ -164,16 +161,14 @@ namespace UnityEngine
 		public Material material { get { return materialField ?? (materialField = new Material()); } set { materialField = value; } }
 	}
 
-	// Placed as the engine places GUI textures: position and scale in screen fractions, plus the pixel inset.
+	// Placed as the engine places GUI textures: position and scale in screen fractions.
 	public class GUITexture : GUIElement
 	{
-		public Rect pixelInset;
-
 		public bool HitTest(Vector3 screenPosition, Camera camera)
 		{
 			Vector3 p = transform.position, s = transform.localScale;
-			float w = s.x * Screen.width + pixelInset.width, h = s.y * Screen.height + pixelInset.height;
-			Rect r = new Rect(p.x * Screen.width - s.x * Screen.width / 2f + pixelInset.x, p.y * Screen.height - s.y * Screen.height / 2f + pixelInset.y, w, h);
+			float w = s.x * Screen.width, h = s.y * Screen.height;
+			Rect r = new Rect(p.x * Screen.width - s.x * Screen.width / 2f, p.y * Screen.height - s.y * Screen.height / 2f, w, h);
 			return r.Contains(screenPosition);
 		}
 	}

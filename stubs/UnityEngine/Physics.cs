@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -37,41 +37,33 @@ namespace UnityEngine
 			foreach (Collider c in colliders)
 			{
 				float t;
-				Vector3 normal;
-				if (!c.enabled || !Intersect(c.bounds, ray, out t, out normal) || t > distance || (found && t >= hitInfo.distance)) continue;
+				if (!c.enabled || !Intersect(c.bounds, ray, out t) || t > distance || (found && t >= hitInfo.distance)) continue;
 				found = true;
 				hitInfo.collider = c;
 				hitInfo.distance = t;
 				hitInfo.point = ray.GetPoint(t);
-				hitInfo.normal = normal;
 			}
 			return found;
 		}
 
-		static bool Intersect(Bounds b, Ray ray, out float enter, out Vector3 normal)
+		static bool Intersect(Bounds b, Ray ray, out float enter)
 		{
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] min = { b.min.x, b.min.y, b.min.z }, max = { b.max.x, b.max.y, b.max.z };
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axis = 0;
-			float side = 0f;
 			for (int i = 0; i < 3; i++)
 			{
 				if (d[i] == 0f)
 				{
-					if (o[i] < min[i] || o[i] > max[i]) { enter = 0f; normal = Vector3.zero; return false; }
+					if (o[i] < min[i] || o[i] > max[i]) { enter = 0f; return false; }
 					continue;
 				}
 				float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
-				float s = -1f;
-				if (t1 > t2) { float k = t1; t1 = t2; t2 = k; s = 1f; }
-				if (t1 > tmin) { tmin = t1; axis = i; side = s; }
+				if (t1 > t2) { float k = t1; t1 = t2; t2 = k; }
+				if (t1 > tmin) tmin = t1;
 				if (t2 < tmax) tmax = t2;
 			}
 			enter = tmin;
-			float[] n = new float[3];
-			n[axis] = side;
-			normal = new Vector3(n[0], n[1], n[2]);
 			return tmin <= tmax && tmin >= 0f;
 		}
 	}

@@ -48,7 +48,7 @@ namespace UnityEngine
 		public static int height { get; internal set; }
 	}
 
-	public enum SystemLanguage { English, Spanish, French, German, Italian, Portuguese, Unknown }
+	public enum SystemLanguage { Spanish }
 
 	// What the scripts ask of the platform is recorded in EngineHost for the host to read.
 	public static class Application
@@ -105,14 +105,9 @@ namespace UnityEngine
 	{
 		public readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public readonly List<KeyValuePair<string, byte[]>> binaryData = new List<KeyValuePair<string, byte[]>>();
-		public readonly List<string> fileNames = new List<string>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
-		{
-			binaryData.Add(new KeyValuePair<string, byte[]>(fieldName, contents));
-			fileNames.Add(fileName);
-		}
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { binaryData.Add(new KeyValuePair<string, byte[]>(fieldName, contents)); }
 	}
 }

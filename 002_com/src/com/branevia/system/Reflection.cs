@@ -51,7 +51,11 @@ namespace com.branevia.system
 			_p.SetValue( p_target, ConvertTo( p_value, _p.PropertyType ), null );
 		}
 		
-		// Fields are looked up first, from the target's own type down through its base types.
+		/// <summary>
+		/// 	#METHOD: FindField
+		/// 	#SYNTAX: protected static FieldInfo FindField( object p_target, string p_name );
+		///     #DESCRIPTION: The instance field named p_name, from the target's own type down through its base types, or null; fields are looked up before properties
+		/// </summary>
 		protected static FieldInfo FindField( object p_target, string p_name )
 		{
 			if ( p_target == null ) throw new ArgumentNullException( "p_target" );
@@ -62,7 +66,11 @@ namespace com.branevia.system
 			return null;
 		}
 		
-		// Indexers are skipped: only plain properties have a name to tween.
+		/// <summary>
+		/// 	#METHOD: FindProperty
+		/// 	#SYNTAX: protected static PropertyInfo FindProperty( object p_target, string p_name );
+		///     #DESCRIPTION: The instance property named p_name, from the target's own type down through its base types; indexers are skipped: only plain properties have a name to tween
+		/// </summary>
 		protected static PropertyInfo FindProperty( object p_target, string p_name )
 		{
 			for ( Type _t = p_target.GetType(); _t != null; _t = _t.BaseType ) {
@@ -73,6 +81,11 @@ namespace com.branevia.system
 			return null;
 		}
 		
+		/// <summary>
+		/// 	#METHOD: ConvertTo
+		/// 	#SYNTAX: protected static object ConvertTo( object p_value, Type p_type );
+		///     #DESCRIPTION: p_value converted to p_type when both are IConvertible (another number type, say), else p_value itself
+		/// </summary>
 		protected static object ConvertTo( object p_value, Type p_type )
 		{
 			if ( p_value == null || p_type.IsInstanceOfType( p_value ) ) return p_value;
@@ -82,6 +95,11 @@ namespace com.branevia.system
 			return p_value;
 		}
 		
+		/// <summary>
+		/// 	#METHOD: NotFound
+		/// 	#SYNTAX: protected static Exception NotFound( object p_target, string p_name, string p_kind );
+		///     #DESCRIPTION: The exception thrown when the target has no p_kind field or property named p_name
+		/// </summary>
 		protected static Exception NotFound( object p_target, string p_name, string p_kind )
 		{
 			return new MissingMemberException( p_target.GetType().FullName, p_name + " (no " + p_kind + " field or property)" );

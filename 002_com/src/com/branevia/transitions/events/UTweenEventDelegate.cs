@@ -1,7 +1,6 @@
-namespace com.branevia.transitions.events
-{
-	/// <summary>
-	/// Listener for UTween events (see UTween.AddListener).
-	/// </summary>
-	public delegate void UTweenEventDelegate( UTweenEvent e );
+namespace com.branevia.transitions.events {
+    /// <summary>
+    /// Listener for UTween events (see UTween.AddListener).
+    /// </summary>
+    public delegate void UTweenEventDelegate( UTweenEvent e );
 }
