@@ -50,6 +50,7 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void Sleep() { velocity = Vector3.zero; }
+		// Bodies move only as scripts set their velocity: there is no sleep to end.
 		public void WakeUp() { }
 	}
 
