@@ -195,7 +195,8 @@ public class EscenasTests
 		Transform[] p = e.Select(x => x.transform).ToArray();
 		p[0].position = new Vector3(0, 0, 2);
 		ColaParticulas cola = new GameObject("Cola").AddComponent<ColaParticulas>();
-		cola.Particulas1 = p[0]; cola.Particulas2 = p[1]; cola.Particulas3 = p[2]; cola.nParticulas = 3;
+		// A count above the three trails keeps to them.
+		cola.Particulas1 = p[0]; cola.Particulas2 = p[1]; cola.Particulas3 = p[2]; cola.nParticulas = 4;
 		EngineHost.Frame();
 		Assert.All(e, x => Assert.False(x.emit));
 

@@ -151,6 +151,19 @@ public class InterfazTests
 		Assert.Equal(0f, fuente.volume);
 		musica.toggleMute();
 		Assert.Equal(1f, fuente.volume);
+
+		// Muting stops a fade already running, out or in.
+		musica.StartCoroutine(musica.CambiarMusica(4));
+		EngineHost.Run(0.5f);
+		musica.toggleMute();
+		EngineHost.Run(0.1f);
+		Assert.Equal(0f, fuente.volume);
+		musica.toggleMute();
+		EngineHost.Run(1f);
+		musica.toggleMute();
+		EngineHost.Run(0.1f);
+		Assert.Equal(pistas[4], fuente.clip);
+		Assert.Equal(0f, fuente.volume);
 	}
 
 	[Fact]

@@ -282,6 +282,18 @@ public class TetrisTests
 		EngineHost.Run(2f);
 		Assert.Equal(3, pool.Despawned.Count);
 		Assert.Equal("Ficha_Pieza_0", pool.Spawned.Single().name);
+
+		// After the game ends, the next round's removals reach only its own pieces, never one
+		// that the pool has handed out again.
+		fichas.terminarJuego();
+		EngineHost.Run(1f);
+		fichas.crearFichasNivel(1);
+		EngineHost.Run(1f);
+		fichas.quitarFichasNivel(2);
+		EngineHost.Run(0.53f);
+		fichas.crearFichasNivel(1);
+		EngineHost.Run(0.5f);
+		Assert.Single(pool.Spawned);
 	}
 
 	[Fact]

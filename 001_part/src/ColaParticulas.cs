@@ -12,8 +12,8 @@ public class ColaParticulas : MonoBehaviour
 	
 	public void Start ()
 	{
-		// Indices 0 to 2 are filled unconditionally, so nParticulas must be at least 3 and extra
-		// slots stay null.
+		// Only three trails are set in the inspector, so a larger count is held to three.
+		nParticulas = Mathf.Min(nParticulas, 3);
 		Particulas = new Transform[nParticulas];
 
 		Particulas[0] = Particulas1;

@@ -54,7 +54,7 @@ public class ControlMusical : MonoBehaviour
   }
   
   /// <summary>
-  /// Muting forces volume to 0 and fades skip while muted; unmuting jumps straight to full volume.
+  /// Muting forces volume to 0, stops a running fade and fades skip while muted; unmuting jumps straight to full volume.
   /// </summary>
   public void toggleMute() {
   	//si estaba mutado lo desmutamos
@@ -77,8 +77,8 @@ public class ControlMusical : MonoBehaviour
   		float startTime = Time.time;
     	float endTime = startTime + duration;
     	// Volume climbs linearly from 0 toward 1; the loop may end just short of 1, e.g. at 0.98
-    	// on the last frame.
-    	while(Time.time < endTime)	{
+    	// on the last frame. Muting stops it.
+    	while(Time.time < endTime && !mutado)	{
 	        float interpValue = (Time.time - startTime) / duration;
 	        audioSource.volume = interpValue;
 	        yield return null; // wait until the next frame.
@@ -96,7 +96,7 @@ public class ControlMusical : MonoBehaviour
   		Debug.Log("FadeOut:"+audioSource.clip);
   		float startTime = Time.time;
     	float endTime = startTime + duration;
-    	while(Time.time < endTime) {
+    	while(Time.time < endTime && !mutado) {
 	        float interpValue = (Time.time - startTime) / duration;
 	        audioSource.volume = 1 - interpValue;
 	        yield return null; // wait until the next frame.

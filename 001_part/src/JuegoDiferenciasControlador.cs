@@ -50,11 +50,11 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	
 	public static void RandomizeArray(UnityScript.Lang.Array arr)
 	{
-		// Fisher-Yates shuffle, but Range(0, i) with ints excludes i, so an element never stays in
-		// its own slot; with one element or none the loop does nothing.
+		// Fisher-Yates shuffle: Range(0, i + 1) with ints excludes i + 1, so j runs from 0 to i;
+		// with one element or none the loop does nothing.
 		for (int i = arr.length - 1; (i) > ((int) 0); --i)
 		{
-			int j = UnityEngine.Random.Range((int) 0, (int) i);
+			int j = UnityEngine.Random.Range((int) 0, (int) i + 1);
 			object temp = arr[i];
 			arr[i] = arr[j];
 			arr[j] = temp;
@@ -305,9 +305,9 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 			GameObject goHit = hit.transform.gameObject;
 			string tagObj = goHit.name;
 			// Matches the hit name against the start of the prefab name, since clones carry a
-			// suffix. A name shorter than the prefab name makes Substring throw.
+			// suffix. A shorter name is kept whole, and so never matches.
 			int instanceSize = diferenciaPrefab.name.Length;
-			tagObj = tagObj.Substring((int) 0, (int) instanceSize);
+			tagObj = tagObj.Substring((int) 0, (int) Mathf.Min(tagObj.Length, instanceSize));
 			if (tagObj != diferenciaPrefab.name)
 			{
 				return;

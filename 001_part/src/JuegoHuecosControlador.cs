@@ -98,7 +98,7 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 	{ 
 		for (int i = arr.length - 1; i > 0; i--) 
 		{ 
-			int r = UnityEngine.Random.Range(0,i); 
+			int r = UnityEngine.Random.Range(0,i+1); 
 			object tmp = arr[i]; 
 			arr[i] = arr[r] ; 
 			arr[r] = tmp; 
@@ -407,8 +407,8 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 			gameObject = hit.transform.gameObject;
 			string name = gameObject.name;
 			// Only objects whose name starts with kNombreHuecos are draggable. The panel and the
-			// control plane are rejected here.
-			name = name.Substring(0, kNombreHuecos.Length);
+			// control plane are rejected here, a shorter name kept whole.
+			name = name.Substring(0, UnityEngine.Mathf.Min(name.Length, kNombreHuecos.Length));
 			if (name != kNombreHuecos) return;
 			
 			// A piece that is still tweening, whether appearing, springing back or snapping, can't

@@ -71,11 +71,11 @@ public class JuegoMemoriaControlador : MonoBehaviour
 	
 	public static void  RandomizeArray (Array arr)
 	{
-		// Swaps each element with one at a lower index taken from Random.Range(0,i), which with
-		// ints excludes i itself.
+		// Swaps each element with one at an index up to its own, taken from Random.Range(0,i+1),
+		// which with ints excludes its upper bound.
 		for (int i = arr.length - 1; i > 0; i--){
 			
-			var r = Random.Range(0,i);
+			var r = Random.Range(0,i+1);
 			var tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;
@@ -89,9 +89,8 @@ public class JuegoMemoriaControlador : MonoBehaviour
 		// Picks numCartasTotales-numCartas distinct numbers to leave out; on a repeat, i is
 		// stepped back so the loop draws again.
 		for (int i=0;i<numCartasTotales-numCartas;i++) {
-			// The integer Random.Range excludes its upper bound, so numCartasTotales itself is
-			// never left out.
-			int num = Random.Range(1,numCartasTotales);
+			// The integer Random.Range excludes its upper bound, hence numCartasTotales+1.
+			int num = Random.Range(1,numCartasTotales+1);
 			valNumeros = false;
 			for (int j=0;j<nuevoNums.length;j++) {
 				if(nuevoNums[j].Equals(num)) {
@@ -241,8 +240,8 @@ public class JuegoMemoriaControlador : MonoBehaviour
 				GameObject actualGO = hit.transform.gameObject;
 				string nameAux = actualGO.name;
 				
-				// Substring throws if a hit object's name is shorter than the prefab name.
-				nameAux = nameAux.Substring(0,cartaMemoria.name.Length);
+				// A hit object's name shorter than the prefab name is kept whole, and so never matches.
+				nameAux = nameAux.Substring(0,Mathf.Min(nameAux.Length,cartaMemoria.name.Length));
 				if (nameAux!=cartaMemoria.name) return;
 				
 				tocados[num]=hit.transform;

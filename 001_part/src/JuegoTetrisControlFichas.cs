@@ -84,5 +84,6 @@ public class JuegoTetrisControlFichas : MonoBehaviour
 			// The integer division here makes pieces disappear in pairs with the same delay.
 			StartCoroutine_Auto(desaparecerFicha(el,(float)((i++)/2)));
 		}
+		arrayFichas.Clear();
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 public class winLost : MonoBehaviour
 {
@@ -48,7 +49,8 @@ public class winLost : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Destroying ()
     {
-        foreach (Transform child in container.transform)
+        // Walks a copy: each destroyed ball leaves the container while the loop waits.
+        foreach (Transform child in container.transform.Cast<Transform>().ToArray())
         {
             Destroy(child.gameObject);
             // The prefab's colour gradient is set to the ball's colour before cloning, so each

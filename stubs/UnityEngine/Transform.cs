@@ -75,7 +75,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		// Walks a copy, so scripts may reparent or destroy children while they loop.
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+		// Walks the children by index, as the engine does: a child that leaves while a loop runs
+		// shifts the ones after it.
+		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 	}
 }
