@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Text;
 using com.branevia.system;
 using com.branevia.transitions;
@@ -31,6 +32,9 @@ public class FrameworkTests
 		public float x;
 		public int n;
 		public Color color;
+		public byte b;
+		public uint u;
+		public ulong l;
 		public Vector3 posicion { get; set; }
 	}
 
@@ -187,6 +191,19 @@ public class FrameworkTests
 		EngineHost.Run(1.5f);
 		Assert.Equal(1f, desde.x, 3);
 
+		// The same on integers of every width, with the delay listed first: they step through the
+		// values between.
+		Blanco enteros = new Blanco { b = 10, u = 10, l = 10 };
+		UTween.From(enteros, 1f, new object[,] { { "delay", 0.5f }, { "b", (byte)200 }, { "u", 300u }, { "l", 5000UL } }, lineal);
+		EngineHost.Run(0.25f);
+		Assert.Equal(200, enteros.b);
+		EngineHost.Run(0.75f);
+		Assert.InRange(enteros.b, 100, 110);
+		Assert.InRange(enteros.u, 150u, 160u);
+		Assert.InRange(enteros.l, 2480UL, 2530UL);
+		EngineHost.Run(0.6f);
+		Assert.Equal(new ulong[] { 10, 10, 10 }, new ulong[] { enteros.b, enteros.u, enteros.l });
+
 		// FromTo writes the start at once; overwrite ends the other tweens of the target first.
 		Blanco otro = new Blanco();
 		int completos = 0;
@@ -240,6 +257,15 @@ public class FrameworkTests
 		EngineHost.Frame();
 		UTween.KillAll(false);
 		Assert.Equal(6f, c.x);
+
+		// A completion that ends another target's tweens leaves the frame's other tweens running.
+		Blanco primero = new Blanco(), segundo = new Blanco(), tercero = new Blanco();
+		UTween.To(primero, 0.5f, "x", 1f, lineal).AddListener(UTweenEventType.COMPLETE, e => UTween.KillTweensOf(segundo, true));
+		UTween.To(segundo, 1f, "x", 1f, lineal);
+		UTween.To(tercero, 1f, "x", 1f, lineal);
+		EngineHost.Run(1.1f);
+		Assert.InRange(segundo.x, 0.4f, 0.6f);
+		Assert.Equal(1f, tercero.x);
 	}
 
 	[Fact]
@@ -249,10 +275,15 @@ public class FrameworkTests
 		contenedor.AddField("a", 1);
 		contenedor.AddField("b", "2");
 		contenedor.AddField("c", "año", Encoding.ASCII);
+		contenedor.AddField("d e", "x&y=z");
+		CultureInfo cultura = CultureInfo.CurrentCulture, coma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		coma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = coma;
+		try { contenedor.AddField("f", 1.5f); } finally { CultureInfo.CurrentCulture = cultura; }
 		contenedor.AddBinaryData("foto", new byte[] { 7 }, "foto.png");
-		Assert.Equal("a=1&b=2&c=a?o", contenedor.GETForm());
+		Assert.Equal("a=1&b=2&c=a%3Fo&d+e=x%26y%3Dz&f=1.5", contenedor.GETForm());
 		WWWForm form = contenedor.POSTForm();
-		Assert.Equal(3, form.fields.Count);
+		Assert.Equal(5, form.fields.Count);
 		Assert.Equal("c", form.fields[2].Key);
 		Assert.Equal(new byte[] { 7 }, form.binaryData[0].Value);
 		Assert.Equal("", new WWWFormContainer().GETForm());

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -54,9 +55,8 @@ public class WWWFormContainer
     /// <param name="value">Field value</param>
     public void AddField(string fieldName, float value)
     {
-        // float.ToString follows the current culture, so the decimal separator may be a comma
-        // instead of a point.
-        data.Add(fieldName, value.ToString());
+        // Written with the invariant culture, so the decimal separator is always a point.
+        data.Add(fieldName, value.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -145,11 +145,11 @@ public class WWWFormContainer
     /// </summary>
     public string GETForm()
     {
-        // Keys and values are joined without URL escaping; two fields a=1 and b=2 give "a=1&b=2".
+        // Keys and values are URL-escaped and joined; two fields a=1 and b=2 give "a=1&b=2".
         string get_var = string.Empty;
         foreach (var item in data)
         {
-            get_var += item.Key + "=" + item.Value + "&";
+            get_var += WWW.EscapeURL(item.Key) + "=" + WWW.EscapeURL(item.Value) + "&";
         }
 
         // Drops the trailing '&'; when there are no fields the result stays empty.

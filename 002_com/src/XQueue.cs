@@ -27,10 +27,10 @@ public class XQueue<T> : List<T>
 	}
 	
 	/// <summary>
-	/// An empty queue gives "[" with no closing bracket.
+	/// The items between brackets, "[]" when the queue is empty.
 	/// </summary>
-	public string ToString() {
-      string result = "[";
+	public override string ToString() {
+      string result = this.Count == 0 ? "[]" : "[";
       for ( int i=0;i<this.Count;i++ ) {
       	result += this[i].ToString()
 						+ ( i >= this.Count - 1 ? "]" : ",");

@@ -190,13 +190,13 @@ namespace com.branevia.transitions {
 					_pt[_totalPt, 2] = TweenMath.Sub( (Vector4)_vars[i, 1], (Vector4)_pt[_totalPt, 1] );
 					break;
 				}
-				// The result of subtracting byte, sbyte, Int16 or UInt16 values is an int, so for
-				// those types the stored change is an int while the stored start keeps the
-				// property's own type.
+				// A change may be negative, so the start is read in a type that holds it and both are
+				// kept in that type: Int32 for byte, sbyte, Int16 and UInt16, Int64 for UInt32 and
+				// decimal for UInt64.
 				switch( Type.GetTypeCode( _vars[i, 1].GetType() ) ) {
 				case TypeCode.Byte:
-					_pt[_totalPt, 1] = Reflection.GetValue<byte>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (byte)_vars[i, 1] - (byte)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<Int32>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (byte)_vars[i, 1] - (Int32)_pt[_totalPt, 1];
 					break;
 				case TypeCode.Char:
 					throw new Exception( "Type not supported yeat" );
@@ -209,8 +209,8 @@ namespace com.branevia.transitions {
 					_pt[_totalPt, 2] = (double)_vars[i, 1] - (double)_pt[_totalPt, 1];
 					break;
 				case TypeCode.Int16:
-					_pt[_totalPt, 1] = Reflection.GetValue<Int16>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (Int16)_vars[i, 1] - (Int16)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<Int32>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (Int16)_vars[i, 1] - (Int32)_pt[_totalPt, 1];
 					break;
 				case TypeCode.Int32:
 					_pt[_totalPt, 1] = Reflection.GetValue<Int32>( _target, _pt[_totalPt, 0].ToString() );
@@ -221,24 +221,24 @@ namespace com.branevia.transitions {
 					_pt[_totalPt, 2] = (Int64)_vars[i, 1] - (Int64)_pt[_totalPt, 1];
 					break;
 				case TypeCode.SByte:
-					_pt[_totalPt, 1] = Reflection.GetValue<SByte>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (SByte)_vars[i, 1] - (SByte)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<Int32>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (SByte)_vars[i, 1] - (Int32)_pt[_totalPt, 1];
 					break;
 				case TypeCode.Single:
 					_pt[_totalPt, 1] = Reflection.GetValue<Single>( _target, _pt[_totalPt, 0].ToString() );
 					_pt[_totalPt, 2] = (Single)_vars[i, 1] - (Single)_pt[_totalPt, 1];
 					break;
 				case TypeCode.UInt16:
-					_pt[_totalPt, 1] = Reflection.GetValue<UInt16>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (UInt16)_vars[i, 1] - (UInt16)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<Int32>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (UInt16)_vars[i, 1] - (Int32)_pt[_totalPt, 1];
 					break;
 				case TypeCode.UInt32:
-					_pt[_totalPt, 1] = Reflection.GetValue<UInt32>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (UInt32)_vars[i, 1] - (UInt32)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<Int64>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (UInt32)_vars[i, 1] - (Int64)_pt[_totalPt, 1];
 					break;
 				case TypeCode.UInt64:
-					_pt[_totalPt, 1] = Reflection.GetValue<UInt64>( _target, _pt[_totalPt, 0].ToString() );
-					_pt[_totalPt, 2] = (UInt64)_vars[i, 1] - (UInt64)_pt[_totalPt, 1];
+					_pt[_totalPt, 1] = Reflection.GetValue<decimal>( _target, _pt[_totalPt, 0].ToString() );
+					_pt[_totalPt, 2] = (UInt64)_vars[i, 1] - (decimal)_pt[_totalPt, 1];
 					break;
 				}
 				_totalPt++;
@@ -283,7 +283,7 @@ namespace com.branevia.transitions {
 						break;
 					}
 					//
-					switch( Type.GetTypeCode( _vars[i, 1].GetType() ) ) {
+					switch( Type.GetTypeCode( _pt[i, 1].GetType() ) ) {
 					case TypeCode.Byte:
 						_pt[i, 1] = (byte)_pt[i, 1] + (byte)_pt[i, 2];
 						_pt[i, 2] = (byte)_pt[i, 2] * -1;
@@ -759,10 +759,9 @@ namespace com.branevia.transitions {
 			_frame += 1;
 			_time = System.DateTime.Now;
 			float deltaTime = Time.deltaTime;
-			List<UTween> _tweenList = tweenList;
-			// The count is taken before the loop, so tweens that callbacks add during this frame
-			// wait until the next frame. Removing a tween from the list during the loop can shift
-			// the indexes or go past the end.
+			// The loop walks a copy, so tweens that callbacks add during this frame wait until the
+			// next frame, and those they take out of the list are still met, killed, and skipped.
+			List<UTween> _tweenList = new List<UTween>( tweenList );
 			float tweenLen = _tweenList.Count;
 			if( _tweenList.Count >= 1 ) {
 				for( int i = 0; i < tweenLen; i++ ) {

@@ -145,7 +145,7 @@ namespace com.branevia.transitions.math
 				return (UInt32)v1 + (UInt32)v2;
 					
 			case TypeCode.UInt64:
-				return (Int64)v1 + (Int64)v2;
+				return (UInt64)v1 + (UInt64)v2;
 					
 			}
 			
@@ -189,7 +189,7 @@ namespace com.branevia.transitions.math
 				return (UInt32)v1 - (UInt32)v2;
 					
 			case TypeCode.UInt64:
-				return (Int64)v1 - (Int64)v2;
+				return (UInt64)v1 - (UInt64)v2;
 					
 			}
 			
@@ -199,9 +199,9 @@ namespace com.branevia.transitions.math
 		private static object MultVal(object v1, float v2) {
 			switch( Type.GetTypeCode( v1.GetType() ) ) {
 			case TypeCode.Byte:
-				// The float factor is cast to the operand type, dropping its fraction: 2.7 becomes
-				// 2.
-				return (byte)v1 * (byte)v2;
+				// Integers are multiplied in double and cast back, so a factor of 0.5 halves them;
+				// the fraction of the product is dropped.
+				return (Int32)((byte)v1 * (double)v2);
 					
 			case TypeCode.Char:
 				throw new Exception("Type not supported yeat");
@@ -213,28 +213,28 @@ namespace com.branevia.transitions.math
 				return (double)v1 * v2;
 					
 			case TypeCode.Int16:
-				return (Int16)v1 * (Int16)v2;
+				return (Int32)((Int16)v1 * (double)v2);
             
 			case TypeCode.Int32:
-				return (Int32)v1 * (Int32)v2;
+				return (Int32)((Int32)v1 * (double)v2);
             
 			case TypeCode.Int64:
-				return (Int64)v1 * (Int64)v2;
+				return (Int64)((Int64)v1 * (double)v2);
 					
 			case TypeCode.SByte:
-				return (sbyte)v1 * (sbyte)v2;
+				return (Int32)((sbyte)v1 * (double)v2);
 					
 			case TypeCode.Single:
 				return (float)v1 * (float)v2;
 					
 			case TypeCode.UInt16:
-				return (UInt16)v1 * (UInt16)v2;
+				return (Int32)((UInt16)v1 * (double)v2);
 
 			case TypeCode.UInt32:
-				return (UInt32)v1 * (UInt32)v2;
+				return (UInt32)((UInt32)v1 * (double)v2);
 					
 			case TypeCode.UInt64:
-				return (Int64)v1 * (Int64)v2;
+				return (UInt64)((UInt64)v1 * (double)v2);
 					
 			}
 			
