@@ -31,7 +31,6 @@ public class BoardControl : MonoBehaviour
     public virtual void Update ()
     {
         RaycastHit hit;
-        hit = new RaycastHit();
         // Every touch that begins is ray-cast, and the hit object receives OnMouseDown, so several
         // fingers can press in one frame.
         for (int i = 0; i < Input.touchCount; i++)
@@ -50,12 +49,9 @@ public class BoardControl : MonoBehaviour
 
     public virtual void Awake ()
     {
-        int index;
-        index = 0;
-        Transform child;
-        foreach (Transform child_Enumerator in transform)
+        int index = 0;
+        foreach (Transform child in transform)
         {
-            child = child_Enumerator;
             boxArray.Push(child.gameObject);
             // Each box's id is its position among the children, and that id is what sequenceCheck
             // compares.
@@ -166,15 +162,12 @@ public class BoardControl : MonoBehaviour
 
     public virtual void flash ()
     {
-        int i;
-        i = 0;
-        for (; i < boxArray.length; i++)
+        for (int i = 0; i < boxArray.length; i++)
         {
             var box = ((GameObject) (boxArray[i]));
-            GameObject returnObject = box;
             // Components above 1 overshoot to a bright flash. The second tween restores the blue
             // after 0.5 s.
-            Hashtable parameterTable = new Hashtable() {
+            Hashtable flashTable = new Hashtable() {
 				{
 					"r",
 					3
@@ -192,9 +185,8 @@ public class BoardControl : MonoBehaviour
 					0.3f
 				}
 			};
-            iTween.ColorTo(returnObject, ((Hashtable) (parameterTable)));
-            GameObject returnObject2 = box;
-            Hashtable parameterTable2 = new Hashtable() {
+            iTween.ColorTo(box, flashTable);
+            Hashtable blueTable = new Hashtable() {
 				{
 					"r",
 					0.202f
@@ -216,7 +208,7 @@ public class BoardControl : MonoBehaviour
 					0.3f
 				}
 			};
-            iTween.ColorTo(returnObject2, ((Hashtable) (parameterTable2)));
+            iTween.ColorTo(box, blueTable);
             box.SendMessage("volverAColorOriginal");
         }
     }
@@ -233,8 +225,7 @@ public class BoardControl : MonoBehaviour
             audio.PlayOneShot(failSound);
             gamePlaying = false;
             wait = true;
-            GameObject returnObject3 = this.gameObject;
-            Hashtable parameterTable3 = new Hashtable() {
+            Hashtable shakeTable = new Hashtable() {
 				{
 					"z",
 					-0.2f
@@ -244,14 +235,11 @@ public class BoardControl : MonoBehaviour
 					0.8f
 				}
 			};
-            iTween.ShakePosition(returnObject3, ((Hashtable) (parameterTable3)));
-            int i;
-            i = 0;
-            for (; i < boxArray.length; i++)
+            iTween.ShakePosition(this.gameObject, shakeTable);
+            for (int i = 0; i < boxArray.length; i++)
             {
                 var box = ((GameObject) (boxArray[i]));
-                GameObject returnObject4 = box;
-                Hashtable parameterTable4 = new Hashtable() {
+                Hashtable redTable = new Hashtable() {
 					{
 						"r",
 						1
@@ -261,9 +249,9 @@ public class BoardControl : MonoBehaviour
 						2
 					}
 				};
-                iTween.ColorTo(returnObject4, ((Hashtable) (parameterTable4)));
+                iTween.ColorTo(box, redTable);
             }
-            yield return new WaitForSeconds((float) (2));
+            yield return new WaitForSeconds(2);
             flash();
         }
     }
@@ -275,9 +263,7 @@ public class BoardControl : MonoBehaviour
     {
         gamePlaying = false;
         wait = true;
-        int i;
-        i = 0;
-        for (; i < boxArray.length; i++)
+        for (int i = 0; i < boxArray.length; i++)
         {
             var box = ((GameObject) (boxArray[i]));
             box.SendMessage("stopGame");

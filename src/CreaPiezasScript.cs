@@ -70,68 +70,63 @@ public class CreaPiezasScript : MonoBehaviour
 	
 	public virtual void colocarNuevaPieza ()
 	{
-		GameObject objeto_2688 = piezaActual;
-		Hashtable hash_2688 = new Hashtable();
-		hash_2688.Add("position", new Vector3(0, 0, 0));
-		hash_2688.Add("time", kTiempoEmpezar);
-		hash_2688.Add("easetype", iTween.EaseType.easeInOutExpo);
-		hash_2688.Add("islocal", true);
-		hash_2688.Add("oncomplete", "movimientoTerminado");
-		hash_2688.Add("oncompletetarget", this.gameObject);
+		Hashtable movimiento = new Hashtable();
+		movimiento.Add("position", new Vector3(0, 0, 0));
+		movimiento.Add("time", kTiempoEmpezar);
+		movimiento.Add("easetype", iTween.EaseType.easeInOutExpo);
+		movimiento.Add("islocal", true);
+		movimiento.Add("oncomplete", "movimientoTerminado");
+		movimiento.Add("oncompletetarget", this.gameObject);
 		// The move and the scale share one duration, but only the move reports completion.
-		iTween.MoveTo(objeto_2688, hash_2688);
-		GameObject objeto_2834 = piezaActual;
-		Hashtable hash_2834 = new Hashtable();
-		hash_2834.Add("scale", Vector3.one);
-		hash_2834.Add("time", kTiempoEmpezar);
-		hash_2834.Add("easetype", iTween.EaseType.easeOutBack);
-		iTween.ScaleTo(objeto_2834, hash_2834);
+		iTween.MoveTo(piezaActual, movimiento);
+		Hashtable escalado = new Hashtable();
+		escalado.Add("scale", Vector3.one);
+		escalado.Add("time", kTiempoEmpezar);
+		escalado.Add("easetype", iTween.EaseType.easeOutBack);
+		iTween.ScaleTo(piezaActual, escalado);
 	}
 	
 	public virtual void crearNuevaPieza ()
 	{
 		// Spawns the whole piece from the "Tetris" pool; the children below come from the same
 		// pool and are reparented under it, so it must be despawned together with them.
-		Transform objeto_instancia = (Transform)PoolManager.Pools["Tetris"].Spawn(piezaCompletaPrefab.transform);
-		objeto_instancia.position = new Vector3(contenedorPiezaSiguiente.position.x + 0.25f, contenedorPiezaSiguiente.position.y - 0.25f, contenedorPiezaSiguiente.position.z - 0.3f);
-		GameObject piezaCompleta = objeto_instancia.gameObject;
+		Transform transformPieza = PoolManager.Pools["Tetris"].Spawn(piezaCompletaPrefab.transform);
+		transformPieza.position = new Vector3(contenedorPiezaSiguiente.position.x + 0.25f, contenedorPiezaSiguiente.position.y - 0.25f, contenedorPiezaSiguiente.position.z - 0.3f);
+		GameObject piezaCompleta = transformPieza.gameObject;
 		piezaCompleta.name = "Pieza" + numPiezaActual++;
 		// The int overload of Random.Range excludes the max, so this yields 0, 1 or 2 for the
 		// three shapes added in Start.
-		int cual = (int)UnityEngine.Random.Range(0, PiezasPosiciones.Count);
-		int switchCondition;
-		switchCondition = cual;
+		int cual = UnityEngine.Random.Range(0, PiezasPosiciones.Count);
 		// Per-shape nudges that centre the preview in the container, for example shape 2 ends up
 		// 0.3 lower than the container offset.
-		if (switchCondition == 0) {
+		if (cual == 0) {
 			piezaCompleta.transform.position += new Vector3(-0.25f, 0f, 0f);
 			piezaCompleta.transform.position += new Vector3(0f, -0.05f, 0f);
-		} else if (switchCondition == 1) {
+		} else if (cual == 1) {
 			piezaCompleta.transform.position += new Vector3(0.1f, 0f, 0f);
 			piezaCompleta.transform.position -= new Vector3(0f, 0.05f, 0f);
-		} else if (switchCondition == 2) {
+		} else if (cual == 2) {
 			piezaCompleta.transform.position += new Vector3(0f, 0f, 0f);
 			piezaCompleta.transform.position += new Vector3(0f, -0.3f, 0f);
 		}
 		ArrayList posiciones = (ArrayList)PiezasPosiciones[cual];
 		GameObject parte;
 		int contador = 0;
-		CambiaAnimSprite c;
+		CambiaAnimSprite cambiaScript;
 		foreach (Vector2 pos in posiciones) {
-			Transform objeto_instancia_2030 = (Transform)PoolManager.Pools["Tetris"].Spawn(partePiezaPrefab.transform);
-			objeto_instancia_2030.position = new Vector3(pos.x, pos.y, 0);
-			parte = objeto_instancia_2030.gameObject;
-			objeto_instancia_2030.parent = piezaCompleta.transform;
-			objeto_instancia_2030.localScale = Vector3.one;
-			objeto_instancia_2030.localPosition = new Vector3(pos.x, pos.y, 0);
+			Transform transformParte = PoolManager.Pools["Tetris"].Spawn(partePiezaPrefab.transform);
+			transformParte.position = new Vector3(pos.x, pos.y, 0);
+			parte = transformParte.gameObject;
+			transformParte.parent = piezaCompleta.transform;
+			transformParte.localScale = Vector3.one;
+			transformParte.localPosition = new Vector3(pos.x, pos.y, 0);
 			parte.name = piezaCompleta.name + "_Parte" + contador++;
-			c = (CambiaAnimSprite)parte.GetComponent("CambiaAnimSprite");
+			cambiaScript = (CambiaAnimSprite)parte.GetComponent("CambiaAnimSprite");
 			// The shape index picks the sprite frame, so every part of one piece shows the same
 			// frame.
-			c.cambiarFrame(cual);
+			cambiaScript.cambiarFrame(cual);
 		}
-		PiezaScript scriptPieza;
-		scriptPieza = (PiezaScript)piezaCompleta.GetComponent("PiezaScript");
+		PiezaScript scriptPieza = (PiezaScript)piezaCompleta.GetComponent("PiezaScript");
 		scriptPieza.establecerTipo(cual);
 		piezaCompleta.transform.parent = this.transform;
 		// Layer 25 is set only on the direct children (the parts); movimientoTerminado puts them
@@ -147,15 +142,14 @@ public class CreaPiezasScript : MonoBehaviour
 			// piezaActual becomes the old preview; colocarNuevaPieza then moves it to the origin.
 			piezaActual = piezaAnterior;
 			piezaCompleta.transform.localScale = new Vector3(0.7f, 0.7f, 1f);
-			GameObject objeto_7294 = piezaCompleta;
-			Hashtable hash_7294 = new Hashtable();
-			hash_7294.Add("scale", Vector3.zero);
-			hash_7294.Add("time", kTiempoEmpezar);
-			hash_7294.Add("easetype", iTween.EaseType.easeOutBack);
-			hash_7294.Add("delay", kTiempoEmpezar / 2);
+			Hashtable aparicion = new Hashtable();
+			aparicion.Add("scale", Vector3.zero);
+			aparicion.Add("time", kTiempoEmpezar);
+			aparicion.Add("easetype", iTween.EaseType.easeOutBack);
+			aparicion.Add("delay", kTiempoEmpezar / 2);
 			// Delayed by half the tween time, so the new preview grows in while the old one is
 			// still moving out.
-			iTween.ScaleFrom(objeto_7294, hash_7294);
+			iTween.ScaleFrom(piezaCompleta, aparicion);
 			piezaAnterior = piezaCompleta;
 		}
 	}

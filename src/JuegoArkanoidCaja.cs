@@ -69,14 +69,13 @@ public class JuegoArkanoidCaja : MonoBehaviour
 		// Waits one short pause after stopping the running tweens, so that the new tweens do not
 		// start on the same frame as the stopped ones.
 		yield return new WaitForSeconds(0.01f);
-		GameObject objeto_11430 = this.gameObject;
-		Hashtable hash_11430 = new Hashtable();
-		hash_11430.Add("amount", new Vector3(1.6f, 1.6f, 1f));
-		hash_11430.Add("time", 1f);
-		hash_11430.Add("easetype", iTween.EaseType.easeInOutSine);
-		hash_11430.Add("onComplete", "cajaDesAparecida");
-		hash_11430.Add("delay", retardo);
-		iTween.ScaleBy(objeto_11430, hash_11430);
+		Hashtable parametros = new Hashtable();
+		parametros.Add("amount", new Vector3(1.6f, 1.6f, 1f));
+		parametros.Add("time", 1f);
+		parametros.Add("easetype", iTween.EaseType.easeInOutSine);
+		parametros.Add("onComplete", "cajaDesAparecida");
+		parametros.Add("delay", retardo);
+		iTween.ScaleBy(this.gameObject, parametros);
 		// Uses the same delay and 1 s length as the scale, so the fade and the scale end together.
 		FadeSpriteAlpha.Do(spriteCaja, EZAnimation.ANIM_MODE.To, new Color(0, 0, 0, 0), EZAnimation.expOut, 1f, retardo, null, null);
 	}
@@ -92,29 +91,26 @@ public class JuegoArkanoidCaja : MonoBehaviour
 		if (spriteCaja == null) {
 			spriteCaja = this.GetComponent(typeof(PackedSprite)) as PackedSprite;
 		}
-		int framesteclas = spriteCaja.GetAnim("Piezas").GetFrameCount();
+		int numFrames = spriteCaja.GetAnim("Piezas").GetFrameCount();
 		int lv = level - 1;
-		int cual = pos;
 		// Offsets the frame by level, for example level 3 at pos 4 with 5 frames gives frame 1.
-		spriteCaja.PlayAnim("Piezas", (cual + lv) % framesteclas);
+		spriteCaja.PlayAnim("Piezas", (pos + lv) % numFrames);
 		numCaja = pos;
 		spriteCaja.PauseAnim();
 		this.collider.enabled = true;
 		this.transform.localScale = Vector3.one;
-		Vector3 escala = Vector3.zero;
 		// Kept in anim so that cajaDesapareer can stop the fade-in if the brick is hit while it is
 		// still appearing; cajaAparecida clears it.
-		anim = FadeSpriteAlpha.Do(spriteCaja, EZAnimation.ANIM_MODE.To, new Color(0, 0, 0, 0), new Color(1, 1, 1, 1), EZAnimation.expInOut, kTiempoAparicion, cual * kDelayPiezas, null, null);
-		GameObject objeto_12840 = this.gameObject;
-		Hashtable hash_12840 = new Hashtable();
-		hash_12840.Add("scale", escala);
-		hash_12840.Add("time", kTiempoAparicion);
-		hash_12840.Add("easetype", iTween.EaseType.easeOutExpo);
-		hash_12840.Add("oncomplete", "cajaAparecida");
+		anim = FadeSpriteAlpha.Do(spriteCaja, EZAnimation.ANIM_MODE.To, new Color(0, 0, 0, 0), new Color(1, 1, 1, 1), EZAnimation.expInOut, kTiempoAparicion, pos * kDelayPiezas, null, null);
+		Hashtable parametros = new Hashtable();
+		parametros.Add("scale", Vector3.zero);
+		parametros.Add("time", kTiempoAparicion);
+		parametros.Add("easetype", iTween.EaseType.easeOutExpo);
+		parametros.Add("oncomplete", "cajaAparecida");
 		// Each position appears kDelayPiezas later than the one before, so position 4 starts after
 		// 1 s.
-		hash_12840.Add("delay", cual * kDelayPiezas);
-		iTween.ScaleFrom(objeto_12840, hash_12840);
+		parametros.Add("delay", pos * kDelayPiezas);
+		iTween.ScaleFrom(this.gameObject, parametros);
 	}
 	
 	public virtual void Main ()

@@ -69,25 +69,25 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector2 = vector;
+			Vector3 escalado = vector;
 			// Scale factor to bring the length to magnitudObjetivo; e.g. length 5 toward 7 gives
 			// 1.4, so (3,4,0) becomes (4.2,5.6,0).
-			float single = magnitudObjetivo / vector.magnitude;
-			if (single - 1 != 0)
+			float factor = magnitudObjetivo / vector.magnitude;
+			if (factor != 1)
 			{
-				vector2.x = vector.x * single;
-				vector2.y = vector.y * single;
-				vector2.z = vector.z * single;
+				escalado.x = vector.x * factor;
+				escalado.y = vector.y * factor;
+				escalado.z = vector.z * factor;
 			}
-			result = vector2;
+			result = escalado;
 		}
 		return result;
 	}
 	
 	public virtual void OnCollisionEnter(Collision CollisionInfo)
 	{
-		String text1 = CollisionInfo.gameObject.name;
-		if (text1 == nombreSuelo)
+		String nombre = CollisionInfo.gameObject.name;
+		if (nombre == nombreSuelo)
 		{
 			estoyMuerta = true;
 			controladorArkanoid.pelotaTocadoSuelo();
@@ -99,29 +99,19 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		if (!estoyMuerta)
 		{
 			Debug.Log("Estamos de colision");
-			int num1;
-			Vector3 vector1;
-			int num3;
-			Vector3 vector2;
 			// While contact persists, x is forced to +1 on the left half and -1 on the right,
 			// pushing the ball toward the centre before its speed is restored.
 			if (transform.position.x < 0)
 			{
-				num1 = 1;
-				vector1 = rigidbody.velocity;
-				float single1;
-				vector1.x = single1 = num1;
-				Vector3 vector3;
-				rigidbody.velocity = vector3 = vector1;
+				Vector3 velocidad = rigidbody.velocity;
+				velocidad.x = 1;
+				rigidbody.velocity = velocidad;
 			}
 			else
 			{
-				num3 = -1;
-				vector2 = rigidbody.velocity;
-				float single3;
-				vector2.x = single3 = num3;
-				Vector3 vector4;
-				rigidbody.velocity = vector4 = vector2;
+				Vector3 velocidad = rigidbody.velocity;
+				velocidad.x = -1;
+				rigidbody.velocity = velocidad;
 			}
 			rigidbody.velocity = mantenerMagnitud(rigidbody.velocity, velocidadEstandar);
 		}
@@ -129,46 +119,42 @@ public class JuegoArkanoidPelota : MonoBehaviour
 	
 	public virtual void OnCollisionExit(Collision CollisionInfo)
 	{
-		if (((System.Array)CollisionInfo.contacts).Length < 1)
+		if (CollisionInfo.contacts.Length < 1)
 		{
 			return;
 		}
-		String text1 = CollisionInfo.gameObject.name;
-		Vector3 vector1 = CollisionInfo.contacts[0].point;
-		if (text1 == palaTocadora.name)
+		String nombre = CollisionInfo.gameObject.name;
+		Vector3 puntoContacto = CollisionInfo.contacts[0].point;
+		if (nombre == palaTocadora.name)
 		{
-			GameObject gameObject1 = gameObject;
-			Boo.Lang.Hash hash1 = new Boo.Lang.Hash
+			Boo.Lang.Hash sonido = new Boo.Lang.Hash
 			{
 				{"audioclip", sonidoRebote1},
 				{"pitch", 1f + UnityEngine.Random.Range(-0.1f, 0.1f)},
 				{"volume", 0.9f}
 			};
-			iTween.Stab(gameObject1, hash1);
+			iTween.Stab(gameObject, sonido);
 			controladorArkanoid.palaTocada();
 			// Contact offset from the paddle centre, doubled over the paddle width: about -1 at
 			// the left edge, 0 at the centre, +1 at the right.
-			float single1 = vector1.x - CollisionInfo.gameObject.transform.position.x;
-			float single2 = 2 * (single1 / CollisionInfo.gameObject.collider.bounds.size.x);
+			float desplazamiento = puntoContacto.x - CollisionInfo.gameObject.transform.position.x;
+			float posicionEnPala = 2 * (desplazamiento / CollisionInfo.gameObject.collider.bounds.size.x);
 			// Mixes the old x speed with the paddle-derived one by kPorcientoNuevoAngulo; at 1 the
 			// old x is dropped, so a hit 0.5 right of centre with kMaxVelocidadX 8 gives x = 8.
-			float single3 = rigidbody.velocity.x * (1 - kPorcientoNuevoAngulo) + kMaxVelocidadX * single2 * kPorcientoNuevoAngulo;
-			Vector3 vector2 = rigidbody.velocity;
-			float single4;
-			vector2.x = single4 = single3;
-			Vector3 vector3;
-			rigidbody.velocity = vector3 = vector2;
+			float nuevaX = rigidbody.velocity.x * (1 - kPorcientoNuevoAngulo) + kMaxVelocidadX * posicionEnPala * kPorcientoNuevoAngulo;
+			Vector3 velocidad = rigidbody.velocity;
+			velocidad.x = nuevaX;
+			rigidbody.velocity = velocidad;
 		}
 		else
 		{
-			GameObject gameObject2 = transform.parent.gameObject;
-			Boo.Lang.Hash hash2 = new Boo.Lang.Hash
+			Boo.Lang.Hash sonido = new Boo.Lang.Hash
 			{
 				{"audioclip", sonidoRebote2},
 				{"pitch", 1f + UnityEngine.Random.Range(-0.1f, 0.3f)},
 				{"volume", 0.9f}
 			};
-			iTween.Stab(gameObject2, hash2);
+			iTween.Stab(transform.parent.gameObject, sonido);
 		}
 		// Raises |y| to kMinVelocidadY while keeping its sign, so the ball cannot settle into
 		// near-horizontal bounces; y of exactly 0 goes upward.
@@ -176,21 +162,15 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		{
 			if (!(rigidbody.velocity.y >= 0))
 			{
-				float single5 = -kMinVelocidadY;
-				Vector3 vector4 = rigidbody.velocity;
-				float single6;
-				vector4.y = single6 = single5;
-				Vector3 vector5;
-				rigidbody.velocity = vector5 = vector4;
+				Vector3 velocidad = rigidbody.velocity;
+				velocidad.y = -kMinVelocidadY;
+				rigidbody.velocity = velocidad;
 			}
 			else
 			{
-				float single7 = kMinVelocidadY;
-				Vector3 vector6 = rigidbody.velocity;
-				float single8;
-				vector6.y = single8 = single7;
-				Vector3 vector7;
-				rigidbody.velocity = vector7 = vector6;
+				Vector3 velocidad = rigidbody.velocity;
+				velocidad.y = kMinVelocidadY;
+				rigidbody.velocity = velocidad;
 			}
 		}
 		// Renormalised after the x and y edits so the speed stays velocidadEstandar whatever those
@@ -198,7 +178,7 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		rigidbody.velocity = mantenerMagnitud(rigidbody.velocity, velocidadEstandar);
 		// Box hits are matched by name prefix, so cajaTipo's name must start the name of every box
 		// instance.
-		if (text1.Length >= cajaTipo.name.Length && text1.Substring(0, cajaTipo.name.Length) == cajaTipo.name)
+		if (nombre.Length >= cajaTipo.name.Length && nombre.Substring(0, cajaTipo.name.Length) == cajaTipo.name)
 		{
 			controladorArkanoid.StartCoroutine_Auto(controladorArkanoid.cajaTocada(CollisionInfo.gameObject));
 		}
@@ -223,7 +203,6 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		Debug.Log((RuntimeServices.op_Addition("La bola tiene una velocidad de ", velocidadEstandar)));
 		controladorArkanoid.estadoJuego = EEstadoJuego.ApareciendoBola;
 		transform.localScale = scalaInicial;
-		Vector3 vector1 = Vector3.zero;
 		FadeSpriteAlpha.Do((SpriteRoot)gameObject.GetComponent("SpriteRoot")
 			, EZAnimation.ANIM_MODE.To
 			, new Color(0f, 0f, 0f, 0f)
@@ -238,7 +217,7 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		iTween.ScaleFrom(gameObject
 			, new Boo.Lang.Hash
 			{
-				{"scale", vector1},
+				{"scale", Vector3.zero},
 				{"time", kTiempoAparicion},
 				{"easetype", iTween.EaseType.easeOutBack},
 				{"oncomplete", "golpeInicial"}
@@ -251,27 +230,15 @@ public class JuegoArkanoidPelota : MonoBehaviour
 		collider.enabled = true;
 		rigidbody.WakeUp();
 		// Launch vector is (v/2, v) before being rescaled to length v.
-		float single1 = velocidadEstandar / 2;
-		Vector3 vector1 = rigidbody.velocity;
-		float single2;
-		vector1.x = single2 = single1;
-		Vector3 vector2;
-		rigidbody.velocity = vector2 = vector1;
-		float single3 = velocidadEstandar;
-		Vector3 vector3 = rigidbody.velocity;
-		float single4;
-		vector3.y = single4 = single3;
-		Vector3 vector4;
-		rigidbody.velocity = vector4 = vector3;
+		Vector3 velocidad = rigidbody.velocity;
+		velocidad.x = velocidadEstandar / 2;
+		velocidad.y = velocidadEstandar;
+		rigidbody.velocity = velocidad;
 		// When the paddle has any x velocity at launch, the starting x direction is flipped.
-		if (palaTocadora.rigidbody.velocity.x - 0 != 0)
+		if (palaTocadora.rigidbody.velocity.x != 0)
 		{
-			float single5 = -rigidbody.velocity.x;
-			Vector3 vector5 = rigidbody.velocity;
-			float single6;
-			vector5.x = single6 = single5;
-			Vector3 vector6;
-			rigidbody.velocity = vector6 = vector5;
+			velocidad.x = -velocidad.x;
+			rigidbody.velocity = velocidad;
 		}
 		rigidbody.velocity = mantenerMagnitud(rigidbody.velocity, velocidadEstandar);
 		controladorArkanoid.estadoJuego = EEstadoJuego.Jugando;

@@ -32,13 +32,13 @@ public class JuegoDiferencia : MonoBehaviour
 		numeroDiferencia = -1;
 		// Difference count comes from the frame count of the Diferencias animation; Start reads it
 		// again.
-		numDiferenciasTotal = ((AutoSpriteBase)spriteDiferencia).GetAnim("Diferencias").GetFrameCount();
-		((Component)this).gameObject.renderer.enabled = false;
+		numDiferenciasTotal = spriteDiferencia.GetAnim("Diferencias").GetFrameCount();
+		gameObject.renderer.enabled = false;
 	}
 	
 	public virtual void Start()
 	{
-		numDiferenciasTotal = ((AutoSpriteBase)spriteDiferencia).GetAnim("Diferencias").GetFrameCount();
+		numDiferenciasTotal = spriteDiferencia.GetAnim("Diferencias").GetFrameCount();
 	}
 	
 	/// <summary>
@@ -46,7 +46,7 @@ public class JuegoDiferencia : MonoBehaviour
 	/// </summary>
 	public virtual void inicializarDiferencia()
 	{
-		((Component)this).gameObject.renderer.enabled = false;
+		gameObject.renderer.enabled = false;
 		anim = null;
 	}
 	
@@ -76,12 +76,12 @@ public class JuegoDiferencia : MonoBehaviour
 		// anim is kept until the fade finishes so the end routines can stop it early; the
 		// completion callback clears it.
 		anim = FadeSpriteAlpha.Do(
-			(SpriteRoot)gameObject.GetComponent("SpriteRoot"), EZAnimation.ANIM_MODE.To, new Color(0f, 0f, 0f, 0f), new Color(1f, 1f, 1f, 1f), new EZAnimation.Interpolator(EZAnimation.sinusInOut), kTiempoAparicion, 0, null, (EZAnimation.CompletionDelegate)delegate {
+			(SpriteRoot)gameObject.GetComponent("SpriteRoot"), EZAnimation.ANIM_MODE.To, new Color(0f, 0f, 0f, 0f), new Color(1f, 1f, 1f, 1f), new EZAnimation.Interpolator(EZAnimation.sinusInOut), kTiempoAparicion, 0, null, delegate {
 			difereciaIniciada();
 		}
 		);
 		iTween.ScaleFrom(gameObject, new Boo.Lang.Hash { {"scale", Vector3.zero}, {"time", kTiempoAparicion}, {"easetype", iTween.EaseType.easeOutBack}, {"delay", 0} });
-		((UnityEngine.Object)((Component)this).gameObject).name = "Diferencia_"+numeroDiferencia;
+		gameObject.name = "Diferencia_"+numeroDiferencia;
 		// The renderer is enabled a moment after the fade and scale start, so the full-size sprite
 		// is not seen before they take effect.
 		yield return new WaitForSeconds(0.1f);
@@ -92,14 +92,13 @@ public class JuegoDiferencia : MonoBehaviour
 	{
 		// Running tweens are stopped and one short wait follows, letting them end before the sound
 		// tween is added.
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
-		GameObject b2 = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g2 = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g2.Add((object)"audioclip", (object)sonidoToque);
-		g2.Add((object)"pitch", (object)(1f + UnityEngine.Random.Range(-0.2f, 0.2f)));
-		g2.Add((object)"volume", (object)0.7f);
-		iTween.Stab(b2, g2);
+		Hashtable sonido = new Boo.Lang.Hash();
+		sonido.Add("audioclip", sonidoToque);
+		sonido.Add("pitch", 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
+		sonido.Add("volume", 0.7f);
+		iTween.Stab(gameObject, sonido);
 	}
 	
 	public virtual void activarCarta() {
@@ -109,42 +108,39 @@ public class JuegoDiferencia : MonoBehaviour
 	public virtual IEnumerator volverCarta(float tiempoDelay)
 	{
 		yield return new WaitForSeconds(tiempoDelay);
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
-		GameObject b2 = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g2 = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g2.Add((object)"audioclip", (object)sonidoToque);
-		g2.Add((object)"pitch", (object)(1f + UnityEngine.Random.Range(-0.2f, 0.2f)));
-		g2.Add((object)"volume", (object)0.7f);
-		g2.Add((object)"delay", (object)UnityEngine.Random.Range(0f, 0.1f));
-		iTween.Stab(b2, g2);
+		Hashtable sonido = new Boo.Lang.Hash();
+		sonido.Add("audioclip", sonidoToque);
+		sonido.Add("pitch", 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
+		sonido.Add("volume", 0.7f);
+		sonido.Add("delay", UnityEngine.Random.Range(0f, 0.1f));
+		iTween.Stab(gameObject, sonido);
 	}
 	
 	public virtual IEnumerator volverSinActivarCarta(float tiempoDelay)
 	{
 		yield return new WaitForSeconds(tiempoDelay);
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
-		GameObject b1 = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g1 = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g1.Add((object)"audioclip", (object)sonidoToque);
-		g1.Add((object)"pitch", (object)(1f + UnityEngine.Random.Range(-0.2f, 0.2f)));
-		g1.Add((object)"volume", (object)0.7f);
-		g1.Add((object)"delay", (object)UnityEngine.Random.Range(0f, 0.1f));
-		iTween.Stab(b1, g1);
+		Hashtable sonido = new Boo.Lang.Hash();
+		sonido.Add("audioclip", sonidoToque);
+		sonido.Add("pitch", 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
+		sonido.Add("volume", 0.7f);
+		sonido.Add("delay", UnityEngine.Random.Range(0f, 0.1f));
+		iTween.Stab(gameObject, sonido);
 	}
 	
 	public virtual IEnumerator bienDiferencia(float tiempoDelay)
 	{
 		yield return new WaitForSeconds(tiempoDelay);
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
 		float tiempoEfecto = 1.45f;
-		GameObject b = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g.Add((object)"amount", (object)new UnityEngine.Vector3(0.45f, 0.45f, 0f));
-		g.Add((object)"time", (object)(tiempoEfecto));
-		iTween.PunchScale(b, g);
+		Hashtable punch = new Boo.Lang.Hash();
+		punch.Add("amount", new Vector3(0.45f, 0.45f, 0f));
+		punch.Add("time", tiempoEfecto);
+		iTween.PunchScale(gameObject, punch);
 	}
 	
 	public virtual IEnumerator animarFinal(float tiempoDelay)
@@ -152,51 +148,48 @@ public class JuegoDiferencia : MonoBehaviour
 		// Delay grows with the difference number, so cards pulse one after another; tiempoDelay is
 		// not used.
 		yield return new WaitForSeconds(kTiempoDelay * numeroDiferencia);
-		GameObject b = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g.Add((object)"amount", (object)new UnityEngine.Vector3(0.65f, 0.65f, 0f));
-		g.Add((object)"time", (object)2.5f);
-		iTween.PunchScale(b, g);
-		GameObject r = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable x = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		x.Add((object)"amount", (object)new UnityEngine.Vector3(0.45f, 0.45f, 0f));
-		x.Add((object)"time", (object)2.5f);
+		Hashtable punch = new Boo.Lang.Hash();
+		punch.Add("amount", new Vector3(0.65f, 0.65f, 0f));
+		punch.Add("time", 2.5f);
+		iTween.PunchScale(gameObject, punch);
+		Hashtable segundoPunch = new Boo.Lang.Hash();
+		segundoPunch.Add("amount", new Vector3(0.45f, 0.45f, 0f));
+		segundoPunch.Add("time", 2.5f);
 		// The second, smaller punch waits 2.5 s, the length of the first, so the two run back to
 		// back.
-		x.Add((object)"delay", (object)2.5f);
-		iTween.PunchScale(r, x);
+		segundoPunch.Add("delay", 2.5f);
+		iTween.PunchScale(gameObject, segundoPunch);
 	}
 	
 	public virtual IEnumerator malDiferencia(float tiempoDelay)
 	{
 		yield return new WaitForSeconds(tiempoDelay);
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
-		((UnityEngine.Component)this).transform.localScale = new Vector3(1, 1, 1);
-		GameObject b = ((UnityEngine.Component)this).gameObject;
-		System.Collections.Hashtable g = (System.Collections.Hashtable)new Boo.Lang.Hash();
-		g.Add((object)"amount", (object)new UnityEngine.Vector3(0.25f, 0.25f, 0f));
-		g.Add((object)"time", (object)1.05f);
-		iTween.PunchScale(b, g);
+		transform.localScale = new Vector3(1, 1, 1);
+		Hashtable punch = new Boo.Lang.Hash();
+		punch.Add("amount", new Vector3(0.25f, 0.25f, 0f));
+		punch.Add("time", 1.05f);
+		iTween.PunchScale(gameObject, punch);
 	}
 	
 	public virtual IEnumerator morirCarta(float tiempoDelay)
 	{
 		yield return new WaitForSeconds(tiempoDelay);
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		yield return new WaitForSeconds(0.01f);
 	}
 	
 	public virtual void destruirObjeto()
 	{
-		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 	
 	public virtual IEnumerator terminarDiferencia(float tiempoDelay)
 	{
 		// Both the iTween tweens and the EZ fade are stopped first, so the appearance cannot fight
 		// the scale-out and fade-out.
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		if (anim != null) {
 			anim.Stop();
 		}
@@ -210,7 +203,7 @@ public class JuegoDiferencia : MonoBehaviour
 			, new Color(0f, 0f, 0f, 0f)
 			, new EZAnimation.Interpolator(EZAnimation.sinusInOut)
 			, kTiempoAparicion/2, tiempoDelay, null
-			, (EZAnimation.CompletionDelegate)delegate {
+			, delegate {
 			inicializarDiferencia();
 		}
 		);
@@ -218,7 +211,7 @@ public class JuegoDiferencia : MonoBehaviour
 	
 	public virtual IEnumerator destruirDiferencia(float tiempoDelay)
 	{
-		iTween.Stop(((Component)this).gameObject);
+		iTween.Stop(gameObject);
 		if (anim != null) {
 			anim.Stop();
 		}
@@ -231,7 +224,7 @@ public class JuegoDiferencia : MonoBehaviour
 			, new Color(0f, 0f, 0f, 0f)
 			, new EZAnimation.Interpolator(EZAnimation.sinusInOut)
 			, kTiempoAparicion/2, tiempoDelay, null
-			, (EZAnimation.CompletionDelegate)delegate {
+			, delegate {
 			destruirObjeto();
 		}
 		);

@@ -52,9 +52,9 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	{
 		// Fisher-Yates shuffle: Range(0, i + 1) with ints excludes i + 1, so j runs from 0 to i;
 		// with one element or none the loop does nothing.
-		for (int i = arr.length - 1; (i) > ((int) 0); --i)
+		for (int i = arr.length - 1; i > 0; --i)
 		{
-			int j = UnityEngine.Random.Range((int) 0, (int) i + 1);
+			int j = UnityEngine.Random.Range(0, i + 1);
 			object temp = arr[i];
 			arr[i] = arr[j];
 			arr[j] = temp;
@@ -73,36 +73,34 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	{
 		// The grid is only built once; terminarJuego clears the array so the next game builds it
 		// again.
-		if ((arrayDiferencias.length) > ((int) 0))
+		if (arrayDiferencias.length > 0)
 		{
 			return;
 		}
 		// Integer division: tiles per row. With 10 tiles and 2 rows that gives 5; any remainder
 		// tiles are never created.
 		int ancho = numDiferencias / (numFilas);
-		Vector3 posicionDiferencia = ((Component) posicionador).transform.position;
-		float topPos = ((Component) posicionador).transform.position.y + ((Component) posicionador).transform.lossyScale.y / 2;
-		float leftPos = ((Component) posicionador).transform.position.x - ((Component) posicionador).transform.lossyScale.x / 2;
+		Vector3 posicionDiferencia = posicionador.transform.position;
+		float topPos = posicionador.transform.position.y + posicionador.transform.lossyScale.y / 2;
+		float leftPos = posicionador.transform.position.x - posicionador.transform.lossyScale.x / 2;
 		// Rows are spread over only half the height of posicionador. numFilas of 1 divides by zero
 		// here, giving an infinite step, though row 0 still lands on topPos.
-		float deltaY = ((Component) posicionador).transform.lossyScale.y / 2 / (numFilas - 1);
+		float deltaY = posicionador.transform.lossyScale.y / 2 / (numFilas - 1);
 		// The step that puts the first and last columns on the left and right edges, e.g. width 4
 		// and 5 columns gives 1 unit apart. A single column divides by zero.
-		float deltaX = ((Component) posicionador).transform.lossyScale.x / (ancho - 1);
+		float deltaX = posicionador.transform.lossyScale.x / (ancho - 1);
 		GameObject diferenciaObjeto = null;
-		float xVar = leftPos;
-		float yVar = topPos;
 		JuegoDiferencia diferenciaNueva = null;
 		int i;
-		for (i = 0; (i) < (numFilas); ++i)
+		for (i = 0; i < numFilas; ++i)
 		{
 			int j;
-			for (j = 0; (j) < (ancho); ++j)
+			for (j = 0; j < ancho; ++j)
 			{
-				posicionDiferencia.x = xVar + deltaX * j;
-				posicionDiferencia.y = yVar - deltaY * i;
+				posicionDiferencia.x = leftPos + deltaX * j;
+				posicionDiferencia.y = topPos - deltaY * i;
 				diferenciaObjeto = ((GameObject) Instantiate(diferenciaPrefab, posicionDiferencia, Quaternion.identity));
-				diferenciaObjeto.transform.parent = ((Component) this).transform;
+				diferenciaObjeto.transform.parent = transform;
 				diferenciaObjeto.name = "Diferencia_" + (i + 1) + "-" + (j + 1);
 				arrayDiferencias.push(diferenciaObjeto);
 				diferenciaNueva = (JuegoDiferencia) diferenciaObjeto.GetComponent("JuegoDiferencia");
@@ -112,7 +110,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	}
 	public virtual void desaparecerDiferenciaActual()
 	{
-		diferenciaActual.StartCoroutine_Auto(diferenciaActual.terminarDiferencia((float) 0));
+		diferenciaActual.StartCoroutine_Auto(diferenciaActual.terminarDiferencia(0));
 	}
 	public virtual void reordenarDiferencias()
 	{
@@ -156,7 +154,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 			argsMovimiento.Add("easetype", iTween.EaseType.easeInOutSine);
 			iTween.MoveTo(diferencia1, argsMovimiento);
 			Hashtable argsRotacion = new Boo.Lang.Hash();
-			argsRotacion.Add("amount", new Vector3((float) 0, (float) 0, (float) 60));
+			argsRotacion.Add("amount", new Vector3(0, 0, 60));
 			// The punch lasts twice as long as the move.
 			argsRotacion.Add("time", (kTiempoAnimacionReorden * 2));
 			iTween.PunchRotation(diferencia1, argsRotacion);
@@ -164,7 +162,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	}
 	public virtual IEnumerator nuevaDiferencia()
 	{
-		if ((arrayNumeros.length) <= ((int) 0))
+		if (arrayNumeros.length <= 0)
 		{
 			actualizarArrayNumeros();
 		}
@@ -172,14 +170,14 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 		// only comes back after every number has been used.
 		int numeroSeleccionado = RuntimeServices.UnboxInt32(arrayNumeros.Pop());
 		GameObject diferenciaObjeto = null;
-		if (!((UnityEngine.Object) diferenciaActual == (UnityEngine.Object) null))
+		if (diferenciaActual != null)
 		{
 			desaparecerDiferenciaActual();
 			// Waits for the old target to go before the grid is shuffled, then waits for the
 			// reorder tween (kTiempoAnimacionReorden is 1 s) before the new number is shown.
 			yield return new WaitForSeconds(0.50f);
 			reordenarDiferencias();
-			yield return new WaitForSeconds((float) 1);
+			yield return new WaitForSeconds(kTiempoAnimacionReorden);
 		}
 		else
 		{
@@ -198,7 +196,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 		{
 			yield break;
 		}
-		diferenciaActual.StartCoroutine_Auto(diferenciaActual.iniciarDiferencia(numeroSeleccionado, (float) 0));
+		diferenciaActual.StartCoroutine_Auto(diferenciaActual.iniciarDiferencia(numeroSeleccionado, 0));
 		yield return new WaitForSeconds(0.70f);
 		// Taps are only accepted after the number has had 0.7 s to appear.
 		juegoFinalizado = false;
@@ -212,15 +210,15 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 		actualizarArrayNumeros();
 		JuegoDiferencia diferenciaNueva = null;
 		GameObject diferenciaObjeto = null;
-		if ((UnityEngine.Object) diferenciaActual != (UnityEngine.Object) null)
+		if (diferenciaActual != null)
 		{
-			UnityEngine.Object.Destroy(((Component) diferenciaActual).gameObject);
+			UnityEngine.Object.Destroy(diferenciaActual.gameObject);
 			reordenarDiferencias();
 		}
 		else
 		{
-			int i = (int) 0;
-			while ((i) < (arrayDiferencias.length))
+			int i = 0;
+			while (i < arrayDiferencias.length)
 			{
 				object elemento = arrayDiferencias[i];
 				if (!(elemento is GameObject))
@@ -232,7 +230,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 				// Each grid tile gets the shuffled number at its own index, so arrayNumeros must
 				// hold at least as many entries as arrayDiferencias; the start delay grows by half
 				// of kDelayDiferencias per tile, e.g. tile 4 starts after 4 * 0.12 / 2 = 0.24 s.
-				diferenciaNueva.StartCoroutine_Auto(diferenciaNueva.iniciarDiferencia(RuntimeServices.UnboxInt32(arrayNumeros[i]), (float) i * kDelayDiferencias / 2));
+				diferenciaNueva.StartCoroutine_Auto(diferenciaNueva.iniciarDiferencia(RuntimeServices.UnboxInt32(arrayNumeros[i]), i * kDelayDiferencias / 2));
 				i++;
 			}
 		}
@@ -240,13 +238,13 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 		// The list is shuffled again so the target numbers come in a different order from the
 		// numbers laid out on the grid.
 		actualizarArrayNumeros();
-		yield return new WaitForSeconds((float) 1);
+		yield return new WaitForSeconds(1);
 		m_controlador.SendEvent("Juego Comenzado");
 	}
 	public virtual void comenzarJuego()
 	{
 		Debug.Log("Diferencias: Me han dicho comenzarJuego");
-		if ((arrayDiferencias.length) == ((int) 0))
+		if (arrayDiferencias.length == 0)
 		{
 			iniciarJuego();
 		}
@@ -282,7 +280,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 		Hashtable argsAparecer = new Boo.Lang.Hash();
 		argsAparecer.Add("scale", Vector3.one);
 		argsAparecer.Add("time", k_TiempoAnimacionAviso);
-		argsAparecer.Add("delay", (float) 0);
+		argsAparecer.Add("delay", 0f);
 		argsAparecer.Add("easetype", iTween.EaseType.easeOutBack);
 		iTween.ScaleTo(objetoAviso, argsAparecer);
 		Hashtable argsDesaparecer = new Boo.Lang.Hash();
@@ -300,15 +298,15 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 	{
 		RaycastHit hit = default(RaycastHit);
 		Ray ray = Camera.main.ScreenPointToRay(pos);
-		if (UnityEngine.Physics.Raycast(ray, out hit, (float) 100))
+		if (UnityEngine.Physics.Raycast(ray, out hit, 100))
 		{
 			GameObject goHit = hit.transform.gameObject;
-			string tagObj = goHit.name;
+			string nombre = goHit.name;
 			// Matches the hit name against the start of the prefab name, since clones carry a
 			// suffix. A shorter name is kept whole, and so never matches.
-			int instanceSize = diferenciaPrefab.name.Length;
-			tagObj = tagObj.Substring((int) 0, (int) Mathf.Min(tagObj.Length, instanceSize));
-			if (tagObj != diferenciaPrefab.name)
+			int largoPrefab = diferenciaPrefab.name.Length;
+			nombre = nombre.Substring(0, Mathf.Min(nombre.Length, largoPrefab));
+			if (nombre != diferenciaPrefab.name)
 			{
 				return;
 			}
@@ -318,7 +316,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 				GameObject prefabMensaje = prefabFallo;
 				if (diferenciaTocada.numeroDiferencia == diferenciaActual.numeroDiferencia)
 				{
-					diferenciaTocada.StartCoroutine_Auto(diferenciaTocada.bienDiferencia((float) 0));
+					diferenciaTocada.StartCoroutine_Auto(diferenciaTocada.bienDiferencia(0));
 					prefabMensaje = prefabAcierto;
 					m_controlador.SendEvent("Correcta Diferencia");
 					// Input stays off after a correct tap until the next nuevaDiferencia.
@@ -326,7 +324,7 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 				}
 				else
 				{
-					diferenciaTocada.StartCoroutine_Auto(diferenciaTocada.malDiferencia((float) 0));
+					diferenciaTocada.StartCoroutine_Auto(diferenciaTocada.malDiferencia(0));
 					crono.StartCoroutine_Auto(crono.restarTiempo(kTiempoPorFallo));
 					Hashtable argsSonido = new Boo.Lang.Hash();
 					argsSonido.Add("audioclip", sonidoFallo);
@@ -397,9 +395,9 @@ public class JuegoDiferenciasControlador : MonoBehaviour
 			}
 			diferencia = ((GameObject) elemento);
 			diferenciaNueva = (JuegoDiferencia) diferencia.GetComponent("JuegoDiferencia");
-			diferenciaNueva.StartCoroutine_Auto(diferenciaNueva.destruirDiferencia((float) i * kDelayDiferencias / 2));
+			diferenciaNueva.StartCoroutine_Auto(diferenciaNueva.destruirDiferencia(i * kDelayDiferencias / 2));
 		}
-		if (!((UnityEngine.Object) diferenciaActual == (UnityEngine.Object) null))
+		if (diferenciaActual != null)
 		{
 			diferenciaActual.StartCoroutine_Auto(diferenciaActual.destruirDiferencia(0.50f));
 			diferenciaActual = null;

@@ -57,7 +57,6 @@ public class PartePiezaScript : MonoBehaviour
 	{
 		PartePiezaScript partePieza = null;
 		RaycastHit hit;
-		hit = default(RaycastHit);
 		Vector3 nuevaPosicion = transform.position + movimiento;
 		
 		Debug.DrawLine( transform.position, nuevaPosicion, Color.blue, 1.0f );
@@ -104,14 +103,13 @@ public class PartePiezaScript : MonoBehaviour
 	
 	public virtual  void moverPiezasSuperiores()
 	{
-		Vector3 direccion = new Vector3( (float) 0, (float) 1, (float) 0 );
+		Vector3 direccion = new Vector3( 0, 1, 0 );
 		RaycastHit hit;
-		hit = default(RaycastHit);
 		Ray rayoLinea = new Ray( transform.position, direccion );
 		PartePiezaScript partePieza = null;
 		
-		Debug.DrawLine( rayoLinea.origin, ( rayoLinea.origin + ( direccion * (float) 100 ) ), Color.white, (float) 0.8f, false );
-		while ( Physics.Raycast( rayoLinea, out hit, (float) 100 ) )
+		Debug.DrawLine( rayoLinea.origin, ( rayoLinea.origin + ( direccion * 100 ) ), Color.white, 0.8f, false );
+		while ( Physics.Raycast( rayoLinea, out hit, 100 ) )
 		{
 			// Skips hits on this part's own collider and zero-length hits at the ray origin.
 			// Without this the loop would keep finding the same collider.
@@ -124,7 +122,7 @@ public class PartePiezaScript : MonoBehaviour
 					if ( !partePieza.finalizando )
 					{
 						partePieza.estadoCambiarSuperiores();
-						Debug.DrawLine( rayoLinea.origin, hit.point, Color.blue, (float) 2, false );
+						Debug.DrawLine( rayoLinea.origin, hit.point, Color.blue, 2, false );
 					}
 				}
 				else 
@@ -136,7 +134,7 @@ public class PartePiezaScript : MonoBehaviour
 			// keeps advancing.
 			if ( rayoLinea.origin == hit.point )
 			{
-				rayoLinea.origin = rayoLinea.origin + ( direccion / (float) 2 );
+				rayoLinea.origin = rayoLinea.origin + ( direccion / 2 );
 			}
 			else
 			{
@@ -162,25 +160,24 @@ public class PartePiezaScript : MonoBehaviour
 		
 		// Fraction of this level's lines already completed after counting this one. With 10 lines
 		// per level and 4 left, it is (10 - 4) / 10 = 0.6.
-		float feedbackSound = ((float) 0 + ( numLineasPorLevel ) - numLineasActual) / ((float) 0 + ( numLineasPorLevel ));
+		float porcientoPitch = (0f + numLineasPorLevel - numLineasActual) / (0f + numLineasPorLevel);
 		// Pitch rises with progress through the level. At 0.6 progress it is 0.8 + 0.48 = 1.28,
 		// and it reaches 1.6 when no lines remain.
-		float nuevoPitch = 0.8f + (0.8f * feedbackSound);
-		Debug.Log("nuevoPitch:" + nuevoPitch + " numLineasActual:" + numLineasActual + " numLineasPorLevel:" + numLineasPorLevel + " porcientoPitch:" + feedbackSound);
-		iTween.Stab( transform.parent.parent.gameObject, iTween.Hash("audioclip", sonidoLinea, "pitch", nuevoPitch, "volume", (float) 0.9f) );
+		float nuevoPitch = 0.8f + (0.8f * porcientoPitch);
+		Debug.Log("nuevoPitch:" + nuevoPitch + " numLineasActual:" + numLineasActual + " numLineasPorLevel:" + numLineasPorLevel + " porcientoPitch:" + porcientoPitch);
+		iTween.Stab( transform.parent.parent.gameObject, iTween.Hash("audioclip", sonidoLinea, "pitch", nuevoPitch, "volume", 0.9f) );
 		
 		m_controlador.SendEvent("Es Linea");
-		Vector3 direccionIzq = new Vector3( (float) ( -1 ), (float) 0, (float) 0 );
-		Vector3 direccionDer = new Vector3( (float) 1, (float) 0, (float) 0 );
+		Vector3 direccionIzq = new Vector3( -1, 0, 0 );
+		Vector3 direccionDer = new Vector3( 1, 0, 0 );
 		Vector3 nuevaPosicion = transform.position;
 		RaycastHit hit;
-		hit = default(RaycastHit);
 		PartePiezaScript partePieza = null;
 		// Walks left cell by cell, starting the clear on every piece part until something that is
 		// not a piece is hit.
 		while ( Physics.Linecast( nuevaPosicion, nuevaPosicion + direccionIzq, out hit ) )
 		{
-			Debug.DrawLine( nuevaPosicion, nuevaPosicion + direccionIzq, Color.red, (float) 0.3f, false );
+			Debug.DrawLine( nuevaPosicion, nuevaPosicion + direccionIzq, Color.red, 0.3f, false );
 			if ( hit.collider.tag == "Pieza" )
 			{
 				partePieza = ( (PartePiezaScript) hit.collider.gameObject.GetComponent("PartePiezaScript") );
@@ -196,7 +193,7 @@ public class PartePiezaScript : MonoBehaviour
 		nuevaPosicion = transform.position;
 		while ( Physics.Linecast( nuevaPosicion, nuevaPosicion + direccionDer, out hit ) )
 		{
-			Debug.DrawLine( nuevaPosicion, nuevaPosicion + direccionDer, Color.magenta, (float) 0.3f, false );
+			Debug.DrawLine( nuevaPosicion, nuevaPosicion + direccionDer, Color.magenta, 0.3f, false );
 			if ( hit.collider.tag == "Pieza" )
 			{
 				partePieza = ( (PartePiezaScript) hit.collider.gameObject.GetComponent("PartePiezaScript") );
@@ -224,18 +221,16 @@ public class PartePiezaScript : MonoBehaviour
 			return;
 		}
 		ultimoPadre = transform.parent.name;
-		Vector3 direccionIzq = new Vector3( (float) ( -1 ), (float) 0, (float) 0 );
-		Vector3 direccionDer = new Vector3( (float) 1, (float) 0, (float) 0 );
+		Vector3 direccionIzq = new Vector3( -1, 0, 0 );
+		Vector3 direccionDer = new Vector3( 1, 0, 0 );
 		bool resultadoIzq = false;
 		bool resultadoDer = false;
 		RaycastHit hitIzq;
-		hitIzq = default(RaycastHit);
 		RaycastHit hitDer;
-		hitDer = default(RaycastHit);
 		PartePiezaScript partePieza = null;
 		ultimoComprobar = name;
-		Debug.DrawLine( transform.position, transform.position + direccionIzq, Color.blue, (float) 2.0f, false );
-		Debug.DrawLine( transform.position, transform.position + direccionDer, Color.cyan, (float) 2.0f, false );
+		Debug.DrawLine( transform.position, transform.position + direccionIzq, Color.blue, 2.0f, false );
+		Debug.DrawLine( transform.position, transform.position + direccionDer, Color.cyan, 2.0f, false );
 		bool comprobarIzq = Physics.Linecast( transform.position, transform.position + direccionIzq, out hitIzq );
 		bool comprobarDer = Physics.Linecast( transform.position, transform.position + direccionDer, out hitDer );
 		// Both sides must touch something. Any gap next to this part already rules out a full row.
@@ -293,14 +288,13 @@ public class PartePiezaScript : MonoBehaviour
 	
 	public virtual  void recolocarParte( int numeroLineasBajar )
 	{
-		float nuevaPosicion = (float) numeroLineasBajar;
-		GameObject postIt = gameObject;
+		float distancia = numeroLineasBajar;
 		Hashtable opciones = new Hashtable();
 		// Drops one world unit per cleared line. For example, 2 lines gives y = -2.
-		opciones.Add("y", -nuevaPosicion);
+		opciones.Add("y", -distancia);
 		opciones.Add("time", kTiempoRecolocacionPiezasSueltas);
 		opciones.Add("easetype", iTween.EaseType.easeInOutExpo);
 		opciones.Add("space", "world");
-		iTween.MoveBy( postIt, opciones );
+		iTween.MoveBy( gameObject, opciones );
 	}
 }

@@ -34,8 +34,7 @@ public class TextoGrandeScript : MonoBehaviour
     /// </summary>
     public virtual void textoAparecido ()
     {
-        GameObject returnObject = this.gameObject;
-        Hashtable parameterTable = new Hashtable() {
+        Hashtable salida = new Hashtable() {
 			{
 				"scale",
 				Vector3.zero
@@ -57,7 +56,7 @@ public class TextoGrandeScript : MonoBehaviour
 				"textoDesAparecido"
 			}
 		};
-        iTween.ScaleTo(returnObject, ((Hashtable) (parameterTable)));
+        iTween.ScaleTo(this.gameObject, salida);
         FadeTextAlpha.Do(textoSprite, EZAnimation.ANIM_MODE.To, new Color(0, 0, 0, 0), new EZAnimation.Interpolator(EZAnimation.sinusInOut), k_TiempoAnimacioDesAparicion, 0, null, null);
     }
 
@@ -67,8 +66,7 @@ public class TextoGrandeScript : MonoBehaviour
         // ScaleFrom animates from zero up to the current scale, so the scale must be reset first
         // after a previous exit.
         this.transform.localScale = scalaInicial;
-        GameObject returnObject = this.gameObject;
-        Hashtable parameterTable = new Hashtable() {
+        Hashtable entrada = new Hashtable() {
 			{
 				"scale",
 				Vector3.zero
@@ -90,7 +88,7 @@ public class TextoGrandeScript : MonoBehaviour
 				"textoAparecido"
 			}
 		};
-        iTween.ScaleFrom(returnObject, ((Hashtable) (parameterTable)));
+        iTween.ScaleFrom(this.gameObject, entrada);
         FadeTextAlpha.Do(textoSprite, EZAnimation.ANIM_MODE.FromTo, new Color(0, 0, 0, 0), colorInicial, new EZAnimation.Interpolator(EZAnimation.sinusInOut), k_TiempoAnimacioAparicion, retraso, null, null);
     }
 
@@ -120,7 +118,7 @@ public class TextoGrandeScript : MonoBehaviour
         if (this.gameObject.active)
         {
             iTween.Stop(this.gameObject);
-            yield return new WaitForSeconds((float) (0.01f));
+            yield return new WaitForSeconds(0.01f);
             textoAparecido();
         }
     }
