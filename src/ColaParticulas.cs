@@ -8,7 +8,7 @@ public class ColaParticulas : MonoBehaviour
 	Transform[] Particulas;
 	ParticleEmitter[] EmisorParticulas;
 	
-	object antZ;
+	float antZ;
 	
 	public void Start ()
 	{
@@ -28,7 +28,7 @@ public class ColaParticulas : MonoBehaviour
 			EmisorParticulas[i].emit = false;
 		}
 		
-		// Boxed depth of the first emitter; every emitter is pinned to it because
+		// Depth of the first emitter; every emitter is pinned to it because
 		// ScreenToWorldPoint returns the camera's depth.
 		antZ = Particulas1.position.z;
 
@@ -47,7 +47,7 @@ public class ColaParticulas : MonoBehaviour
 			} else 
 			{
 				Particulas[touch.fingerId].position=Camera.main.ScreenToWorldPoint(touch.position);
-				Vector3 ttt = Particulas[touch.fingerId].position; ttt.z = (float)antZ; Particulas[touch.fingerId].position = ttt;
+				Vector3 posicion = Particulas[touch.fingerId].position; posicion.z = antZ; Particulas[touch.fingerId].position = posicion;
 				
 				EmisorParticulas[touch.fingerId].emit = true;
 			}

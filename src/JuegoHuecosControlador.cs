@@ -348,9 +348,7 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 		int delayAnim = 1;
 		foreach (UnityEngine.Transform t in listaPiezas)
 			{
-			UnityEngine.GameObject tweenable = t.gameObject;
-			
-			iTween.PunchPosition(tweenable, iTween.Hash("z", -2, "time", kTiempoAparicionPanel * 2, "easetype", iTween.EaseType.easeInOutSine, "delay", delayAnim++ * kDelayPiezas));
+			iTween.PunchPosition(t.gameObject, iTween.Hash("z", -2, "time", kTiempoAparicionPanel * 2, "easetype", iTween.EaseType.easeInOutSine, "delay", delayAnim++ * kDelayPiezas));
 			}
 		}
 		
@@ -403,17 +401,16 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 		
 		if (UnityEngine.Physics.Raycast(ray, out hit, 100))
 			{
-			UnityEngine.GameObject gameObject;
-			gameObject = hit.transform.gameObject;
-			string name = gameObject.name;
+			UnityEngine.GameObject objetoTocado = hit.transform.gameObject;
+			string nombre = objetoTocado.name;
 			// Only objects whose name starts with kNombreHuecos are draggable. The panel and the
 			// control plane are rejected here, a shorter name kept whole.
-			name = name.Substring(0, UnityEngine.Mathf.Min(name.Length, kNombreHuecos.Length));
-			if (name != kNombreHuecos) return;
+			nombre = nombre.Substring(0, UnityEngine.Mathf.Min(nombre.Length, kNombreHuecos.Length));
+			if (nombre != kNombreHuecos) return;
 			
 			// A piece that is still tweening, whether appearing, springing back or snapping, can't
 			// be grabbed.
-			if (iTween.Count(gameObject) > 0) return;
+			if (iTween.Count(objetoTocado) > 0) return;
 			
 			tocados[num] =  hit.transform;
 			// The grabbed piece goes to Ignore Raycast so it never blocks later raycasts.
@@ -539,10 +536,10 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 		{
 		UnityEngine.Transform t = (UnityEngine.Transform)tocados[num];
 		if (t == null) return;
-		UnityEngine.GameObject gameObject = t.gameObject;
+		UnityEngine.GameObject objetoTocado = t.gameObject;
 		
 		// el tiempo dependerá de la distancia a su sitio
-		float tiempo = kTiempoEscaladoPiezas + (UnityEngine.Vector3.Distance(gameObject.transform.position, (UnityEngine.Vector3)posInicial[num]) / 8);
+		float tiempo = kTiempoEscaladoPiezas + (UnityEngine.Vector3.Distance(objetoTocado.transform.position, (UnityEngine.Vector3)posInicial[num]) / 8);
 
 		
 		puntosIniciales[num] = null;
@@ -551,9 +548,9 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 		iTween.Stab(this.gameObject,iTween.Hash("audioclip",sonidoFallo,"pitch",1.0f  + UnityEngine.Random.Range(-0.12f,0.12f),"volume",0.9f));
 		
 		// vuelve a su posición
-		iTween.MoveTo(gameObject, iTween.Hash("position", posInicial[num] , "time", kTiempoPiezasCanceladas * tiempo, "easetype", iTween.EaseType.easeOutQuart));
+		iTween.MoveTo(objetoTocado, iTween.Hash("position", posInicial[num] , "time", kTiempoPiezasCanceladas * tiempo, "easetype", iTween.EaseType.easeOutQuart));
 		
-		iTween.ScaleTo(gameObject, iTween.Hash("scale", kEscalaPiezas , "time", kTiempoEscaladoPiezas, "easetype", iTween.EaseType.easeOutSine));
+		iTween.ScaleTo(objetoTocado, iTween.Hash("scale", kEscalaPiezas , "time", kTiempoEscaladoPiezas, "easetype", iTween.EaseType.easeOutSine));
 		
 		t.gameObject.layer = UnityEngine.LayerMask.NameToLayer("Default");
 		}
@@ -619,9 +616,8 @@ public class JuegoHuecosControlador : UnityEngine.MonoBehaviour
 			{
 			iTween.Stop(panelActual);
 			iTween.FadeTo(panelActual, 0.0f, kTiempoFinalizacion);
-			foreach (object tm in panelActual.transform)
+			foreach (UnityEngine.Transform t in panelActual.transform)
 				{
-				UnityEngine.Transform t = tm as UnityEngine.Transform;
 				iTween.Stop(t.gameObject);
 				FadeSpriteAlpha.Do((SpriteRoot)t.GetComponent("SpriteRoot"), EZAnimation.ANIM_MODE.To, new UnityEngine.Color(0,0,0,0), EZAnimation.sinusInOut, kTiempoFinalizacion, 0, null, null);
 				}

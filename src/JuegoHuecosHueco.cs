@@ -7,13 +7,13 @@ public class JuegoHuecosHueco : MonoBehaviour
 	public static float kTamScaladoToque = 1.2f;
 	public static int kFuerzaRandom = 25;
 	
-	private Transform oT;
+	private Transform miTransform;
 	
 	private bool selected;
 	private bool animacionEnMarcha = false;
 	
 	private Camera cam;
-	private GameObject @object;
+	private GameObject miObjeto;
 	
 	public bool tocando=false;
 	
@@ -23,11 +23,11 @@ public class JuegoHuecosHueco : MonoBehaviour
 	  
 	public void Start ()
 	{
-		@object = gameObject;
+		miObjeto = gameObject;
 		// Records the scale at Start, so a later change to it is measured from whatever the scene
 		// set before play.
 		escalaOriginal = transform.localScale;
-		oT = transform;
+		miTransform = transform;
 		cam = Camera.main;
 	}
 }

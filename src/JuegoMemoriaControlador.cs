@@ -84,35 +84,35 @@ public class JuegoMemoriaControlador : MonoBehaviour
 	
 	public void actualizarArrayNumeros ()
 	{
-		Array nuevoNums = new Array();
-		bool valNumeros = false;
+		Array descartados = new Array();
+		bool encontrado = false;
 		// Picks numCartasTotales-numCartas distinct numbers to leave out; on a repeat, i is
 		// stepped back so the loop draws again.
 		for (int i=0;i<numCartasTotales-numCartas;i++) {
 			// The integer Random.Range excludes its upper bound, hence numCartasTotales+1.
 			int num = Random.Range(1,numCartasTotales+1);
-			valNumeros = false;
-			for (int j=0;j<nuevoNums.length;j++) {
-				if(nuevoNums[j].Equals(num)) {
+			encontrado = false;
+			for (int j=0;j<descartados.length;j++) {
+				if(descartados[j].Equals(num)) {
 					i--;
-					valNumeros = true;
+					encontrado = true;
 				}
 			}
-			if(!valNumeros)
-				nuevoNums.Add(num);
+			if(!encontrado)
+				descartados.Add(num);
 		}
 		arrayNumeros = new Array();
 		// Every number that was not left out is added twice, once for each card of the pair; with
 		// 10 numbers and 9 pairs that gives 18 entries.
 		for (int i=1;i<=numCartasTotales;i++) {
-			valNumeros = false;
-			for (int j=0;j<nuevoNums.length;j++) {
-				if(nuevoNums[j].Equals(i)) {
+			encontrado = false;
+			for (int j=0;j<descartados.length;j++) {
+				if(descartados[j].Equals(i)) {
 					Debug.Log("Descartamos el:"+i);
-					valNumeros = true;
+					encontrado = true;
 				}
 			}
-			if(!valNumeros) {
+			if(!encontrado) {
 				arrayNumeros.Add(i);
 				arrayNumeros.Add(i);
 			}
@@ -138,7 +138,7 @@ public class JuegoMemoriaControlador : MonoBehaviour
 		float diferenciColumna = posicionador.transform.lossyScale.x/(numCartasPorFila-1);
 		
 		
-		GameObject cartaAux = null;
+		GameObject carta = null;
 		
 		float columnaActual = filaPosX;
 		float filaActual = filaMaxY;
@@ -156,15 +156,15 @@ public class JuegoMemoriaControlador : MonoBehaviour
 				posicionActual.x = columnaActual + (diferenciColumna)*j; 
 				posicionActual.y = filaActual - diferenciFila*i;
 				
-				cartaAux = (GameObject) Instantiate(cartaMemoria, posicionActual, Quaternion.identity);
-				cartaAux.transform.parent = gameObject.transform;
+				carta = (GameObject) Instantiate(cartaMemoria, posicionActual, Quaternion.identity);
+				carta.transform.parent = gameObject.transform;
 				
-				arrayCartas.push(cartaAux);
+				arrayCartas.push(carta);
 				
-				panel.AddChild(cartaAux);
+				panel.AddChild(carta);
 				// The back face is a child object named "Reverso" and must be added to the panel
 				// separately.
-				panel.AddChild(cartaAux.transform.Find("Reverso").gameObject);
+				panel.AddChild(carta.transform.Find("Reverso").gameObject);
 			}
 		}
 	}
@@ -232,17 +232,16 @@ public class JuegoMemoriaControlador : MonoBehaviour
 	public void tratarToque (Vector3 pos ,int num )
 	{
 		RaycastHit hit;
-		hit = new RaycastHit();
 		
 		Ray ray = Camera.main.ScreenPointToRay(pos);
 		
 			if (Physics.Raycast (ray, out hit, 100)) {
 				GameObject actualGO = hit.transform.gameObject;
-				string nameAux = actualGO.name;
+				string nombre = actualGO.name;
 				
 				// A hit object's name shorter than the prefab name is kept whole, and so never matches.
-				nameAux = nameAux.Substring(0,Mathf.Min(nameAux.Length,cartaMemoria.name.Length));
-				if (nameAux!=cartaMemoria.name) return;
+				nombre = nombre.Substring(0,Mathf.Min(nombre.Length,cartaMemoria.name.Length));
+				if (nombre!=cartaMemoria.name) return;
 				
 				tocados[num]=hit.transform;
 				

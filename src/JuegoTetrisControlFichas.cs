@@ -48,9 +48,9 @@ public class JuegoTetrisControlFichas : MonoBehaviour
 		}
 	}
 	
-	public IEnumerator desaparecerFicha (GameObject nuevaFicha,float num)
+	public IEnumerator desaparecerFicha (GameObject ficha,float num)
 	{
-		iTween.ScaleTo(nuevaFicha, iTween.Hash(
+		iTween.ScaleTo(ficha, iTween.Hash(
 				"scale",Vector3.zero,
 				"time",kTiempoAparicion,
 				"easetype",iTween.EaseType.easeInBack,
@@ -58,20 +58,20 @@ public class JuegoTetrisControlFichas : MonoBehaviour
 		// Waits for the shrink to finish before it returns the piece to the pool's group and
 		// despawns it.
 		yield return new WaitForSeconds(kTiempoAparicion+kDelayAparicion*num);
-		nuevaFicha.transform.parent = PoolManager.Pools["ContenedorFichas"].group;
-		PoolManager.Pools["ContenedorFichas"].Despawn(nuevaFicha.transform);
+		ficha.transform.parent = PoolManager.Pools["ContenedorFichas"].group;
+		PoolManager.Pools["ContenedorFichas"].Despawn(ficha.transform);
 	}
 	
 	public void quitarFichasNivel (float numFichas)
 	{		
 		//Quitamos fichas
-		GameObject objetoAux = null;
+		GameObject ficha = null;
 		
 		for(int i=0;i<numFichas;i++) {
 			if (arrayFichas.length>0)	{
-				objetoAux = (GameObject) arrayFichas.Pop();
+				ficha = (GameObject) arrayFichas.Pop();
 				// Pieces are popped from the top, and the topmost gets the longest delay.
-				StartCoroutine_Auto(desaparecerFicha(objetoAux,(numFichas-i)/2));
+				StartCoroutine_Auto(desaparecerFicha(ficha,(numFichas-i)/2));
 			}
 		}
 		
@@ -80,9 +80,9 @@ public class JuegoTetrisControlFichas : MonoBehaviour
 	public void terminarJuego ()
 	{
 		int i=0;
-		foreach (GameObject el in arrayFichas) {
+		foreach (GameObject ficha in arrayFichas) {
 			// The integer division here makes pieces disappear in pairs with the same delay.
-			StartCoroutine_Auto(desaparecerFicha(el,(float)((i++)/2)));
+			StartCoroutine_Auto(desaparecerFicha(ficha,(float)((i++)/2)));
 		}
 		arrayFichas.Clear();
 	}

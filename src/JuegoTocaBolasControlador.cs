@@ -22,7 +22,7 @@ public class JuegoTocaBolasControlador : MonoBehaviour {
 	
 	private UIPanel panelPadre;
 	private Color color;
-	private Vector3 obj;
+	private Vector3 posicionTocada;
 	private bool juegoFinalizado = true;
 	
 	//Array for instantiating
@@ -119,15 +119,15 @@ public class JuegoTocaBolasControlador : MonoBehaviour {
             return;
         }
 		float posIzq = posicionador.position.x - (posicionador.lossyScale.x/2);
-		float posDesh = posicionador.position.x + (posicionador.lossyScale.x/2);
+		float posDer = posicionador.position.x + (posicionador.lossyScale.x/2);
 		// Rounding a range from -0.4 to Length-0.6 gives each index 0..Length-1 a roughly equal
 		// share; with an empty array the index is out of range.
-		float dec = Mathf.Round(UnityEngine.Random.Range(-0.4f,arrayBolas.Length-0.6f));
+		float indiceBola = Mathf.Round(UnityEngine.Random.Range(-0.4f,arrayBolas.Length-0.6f));
 		// Spawn x is uniform across the positioner's world width, centred on its position.
-		Transform newObj = Instantiate(arrayBolas[(int)dec], new Vector3(UnityEngine.Random.Range(posDesh,posIzq), posicionador.position.y, posicionador.position.z), posicionador.rotation) as Transform;
-		newObj.parent = this.transform;
+		Transform bola = Instantiate(arrayBolas[(int)indiceBola], new Vector3(UnityEngine.Random.Range(posDer,posIzq), posicionador.position.y, posicionador.position.z), posicionador.rotation) as Transform;
+		bola.parent = this.transform;
 		// Cleanup finds balls by this name prefix, so it must start with "Bola".
-		newObj.name = "Bola";
+		bola.name = "Bola";
 	}
 
 
@@ -140,7 +140,7 @@ public class JuegoTocaBolasControlador : MonoBehaviour {
 		if (Physics.Raycast (ray,out hit,100))
 		if(hit.rigidbody){
 		//interaccion con los elementos
-		obj = hit.collider.transform.position;
+		posicionTocada = hit.collider.transform.position;
 		hit.collider.gameObject.GetComponent<chack>().Start();
 		audio.volume = 0.7f;
 		// The static counter is filled elsewhere; zero or less at this point means the tap counts
@@ -192,11 +192,11 @@ public class JuegoTocaBolasControlador : MonoBehaviour {
 		}
 		
 		// Only touches in their first frame count, so a held finger is handled once.
-		foreach (Touch toque2 in Input.touches)
+		foreach (Touch toque in Input.touches)
 	    {
-	        if (toque2.phase == TouchPhase.Began)
+	        if (toque.phase == TouchPhase.Began)
 	        {
-	        	StartCoroutine(tratarToque(toque2.position, toque2.fingerId));
+	        	StartCoroutine(tratarToque(toque.position, toque.fingerId));
 	        }
 	    }
 		// The mouse is read only with no touches, so a touch that also emits a mouse click is not

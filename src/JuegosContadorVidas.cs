@@ -51,19 +51,19 @@ public class JuegosContadorVidas : MonoBehaviour {
 		if(juegoFinalizado)
 			return;
 			
-		GameObject individualPrefab = null;
+		GameObject vidaNueva = null;
 		PlayMakerFSM m_controladorVida = null;
 		
 		Debug.Log("Crear Vidas");
 		
 		for(var i = 0; i<numeroVidas; i++){
-			individualPrefab = (GameObject) Instantiate(bolaVidasPrefab, transform.position, Quaternion.identity);
-			individualPrefab.transform.parent = transform;
+			vidaNueva = (GameObject) Instantiate(bolaVidasPrefab, transform.position, Quaternion.identity);
+			vidaNueva.transform.parent = transform;
 		
-			individualPrefab.transform.localScale = Vector3.zero;
+			vidaNueva.transform.localScale = Vector3.zero;
 			
 			PlayMakerGlobals.Instance.Variables.GetFsmInt("Vida Actual").Value = (PlayMakerGlobals.Instance.Variables.GetFsmInt("Vida Actual").Value+1);
-			m_controladorVida = (PlayMakerFSM)individualPrefab.GetComponent("PlayMakerFSM");
+			m_controladorVida = (PlayMakerFSM)vidaNueva.GetComponent("PlayMakerFSM");
 			m_controladorVida.FsmVariables.GetFsmInt("mi numero").Value = PlayMakerGlobals.Instance.Variables.GetFsmInt("Vida Actual").Value;
 			
 		}

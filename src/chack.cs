@@ -22,17 +22,16 @@ public class chack : MonoBehaviour
     {
         GameObject padre = this.transform.parent.gameObject;
         Vector3 posThis = this.transform.position;
-        foreach (Transform item in padre.transform)
+        foreach (Transform hijo in padre.transform)
         {
-            Transform item2 = item;
-            Vector3 posHijo = item2.transform.position;
+            Vector3 posHijo = hijo.position;
             float distanceSqr = (posHijo - posThis).sqrMagnitude;
             // 0.25 is a squared distance, so neighbours must be closer than 0.5 units. The lower
             // bound skips this ball itself.
-            if ((distanceSqr > 0.0001f) && (distanceSqr < 0.25f) && (this.gameObject.tag == item2.gameObject.tag))
+            if ((distanceSqr > 0.0001f) && (distanceSqr < 0.25f) && (this.gameObject.tag == hijo.gameObject.tag))
             {
-                item2.gameObject.GetComponent<chack>().enabled = true;
-                GameObject obj = ((GameObject) (GameObject.Instantiate(particle, this.transform.position, this.transform.rotation)));
+                hijo.gameObject.GetComponent<chack>().enabled = true;
+                GameObject.Instantiate(particle, this.transform.position, this.transform.rotation);
                 if (count)
                 {
                     JuegoTocaBolasControlador.destroyed++;

@@ -8,14 +8,14 @@ public class winLost : MonoBehaviour
     public GUIText winText;
     public GameObject container;
     public GameObject particle;
-    private float reactionTime = 0;
+    private float elapsedTime = 0;
 
     public virtual void Update ()
     {
-        reactionTime += Time.deltaTime;
-        float timeLeft = Mathf.Floor(reactionTime);
+        elapsedTime += Time.deltaTime;
+        float elapsedSeconds = Mathf.Floor(elapsedTime);
         // Counts down from 180 whole seconds. After 12.7 s the text shows 168.
-        guiText.text = string.Empty + (180 - timeLeft);
+        guiText.text = string.Empty + (180 - elapsedSeconds);
         // Both texts are parsed back as integers, so the score text must always hold a plain
         // number. Disabling this component makes the result run only once.
         if (int.Parse(guiText.text) <= 0 && int.Parse(scores.guiText.text) >= 7000)

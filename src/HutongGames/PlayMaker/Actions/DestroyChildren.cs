@@ -23,18 +23,18 @@ namespace HutongGames.PlayMaker.Actions
 		{
 			if (gameObject.OwnerOption == OwnerDefaultOption.UseOwner)
 			{
-				DoDetachChildren(Owner);
+				DoDestroyChildren(Owner);
 			}
 			else
 			{
-				DoDetachChildren(gameObject.GameObject.Value);
+				DoDestroyChildren(gameObject.GameObject.Value);
 			}
 			
 			// Finishes at once, even when a delay is set.
 			Finish();
 		}
 
-		public void DoDetachChildren(GameObject go)
+		public void DoDestroyChildren(GameObject go)
 		{
 			if (go == null)
 			{
