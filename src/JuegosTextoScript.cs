@@ -83,8 +83,8 @@ public class JuegosTextoScript : MonoBehaviour {
 	public virtual void cambiarTextoTiempoAnimado(int tiempoNuevo){
 		
 		 // Seconds split into minutes and remainder, e.g. 125 gives 02:05 after padding.
-		 int mis_mins = (int)(tiempoNuevo/60);
-		 int mis_secs =(int) (tiempoNuevo%60);
+		 int mis_mins = tiempoNuevo/60;
+		 int mis_secs = tiempoNuevo%60;
 			
 			string texto = "[#FFFFFFFF]W[#FFFFFFEE]";
 		
@@ -105,8 +105,8 @@ public class JuegosTextoScript : MonoBehaviour {
 	/// </summary>
 	public virtual void cambiarTextoTiempo(int tiempoNuevo){
 		
-		 int mis_mins = (int)(tiempoNuevo/60);
-		 int mis_secs =(int) (tiempoNuevo%60);
+		 int mis_mins = tiempoNuevo/60;
+		 int mis_secs = tiempoNuevo%60;
 			
 			string texto = "[#FFFFFFFF]W[#FFFFFFEE]";
 		
