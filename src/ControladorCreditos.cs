@@ -149,23 +149,23 @@ public class ControladorCreditos : MonoBehaviour
 			#endif	
 			
 			//log bit.ly d funciones
-			var suffix2="&nombre="+WWW.EscapeURL(objeto.name) + "&platform="+suffix + "&idioma="+WWW.EscapeURL(Application.systemLanguage.ToString()) +"&producto="+WWW.EscapeURL(NombreApp);
+			var queryString="&nombre="+WWW.EscapeURL(objeto.name) + "&platform="+suffix + "&idioma="+WWW.EscapeURL(Application.systemLanguage.ToString()) +"&producto="+WWW.EscapeURL(NombreApp);
 	
 			yield return new WaitForSeconds(1.0f);
 			
 			if (objeto.name=="IconoPlay") 
-				Application.OpenURL("http://www.links.example/links/ks.php?id=2" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=2" + queryString);
 		 	else if (objeto.name=="IconoAmazon") 
-				Application.OpenURL("http://www.links.example/links/ks.php?id=6" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=6" + queryString);
 		 	else if (objeto.name=="IconoStore") 
-				Application.OpenURL("http://www.links.example/links/ks.php?id=3" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=3" + queryString);
 		 	else if (objeto.name=="IconoFacebook") 
-				Application.OpenURL("http://www.links.example/links/ks.php?id=1" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=1" + queryString);
 		 	else if (objeto.name=="IconoBelreFen") 
-				Application.OpenURL("http://www.links.example/links/ks.php?id=4" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=4" + queryString);
 		 	else if (objeto.name.StartsWith("Caja"))
-				Application.OpenURL("http://www.links.example/links/ks.php?id=5" + suffix2);
-			Debug.Log("Sufijo:" + suffix2);
+				Application.OpenURL("http://www.links.example/links/ks.php?id=5" + queryString);
+			Debug.Log("Sufijo:" + queryString);
 		}
 	}
 	
